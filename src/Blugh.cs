@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Blugh : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class JustInTimeSpawner : MonoBehaviour {
+    public bool spawned = false;
+    public RoomGeneratorBase generator;
+    public Room RoomParent;
+
+    private void Start() {
+        generator = ExtensionMethods.GetObjectOfType<RoomGeneratorBase>(this);
+    }
+    private void Update() {
+        if(!spawned) {
+            if(transform.position.x < Locator.SpawnAtX()) {
+                generator.JustInTimeSpawn(transform.position, RoomParent);
+                Destroy(gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelDescriptorToken : MonoBehaviour {
+
+	public LevelDescriptor _actual;
+}

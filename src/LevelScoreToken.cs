@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelScoreToken : MonoBehaviour {
+
+	public int PreviousScore;
+	public int Score;
+}
