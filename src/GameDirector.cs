@@ -335,7 +335,7 @@ public class GameDirector : GameDirectorBase
 			default:
 				throw new ArgumentOutOfRangeException();
 		}
-		_theInteractionController.DamageEngaged(e.Source, damage * e.Multiplier, special, e.matchSource);
+		_theInteractionController.DamageEngaged(e.Source, damage * e.Multiplier, special, e.matchSource, false);
 		if (special == AttackSpecialEffect.None) {
 			ObjectBroker.Get().ShakeController.RequestShake(Vector3.right, 4f, 0.4f, true);
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System;
-using Assets.ProtocolExport;
 
 public class InventoryController : MonoBehaviour
 {

@@ -93,13 +93,13 @@ public class Jukebox : MonoBehaviour {
         oneshotSource.PlayOneShot(clip);
     }
 
-    internal void PlayAttack(AttackSource source, bool armoured) {
+    internal void PlayAttack(AttackSource source, bool armoured = false) {
         if(armoured) {
             oneshotSource.PlayOneShot(rangedBlock);
             return;
         }
 
-        if(source == AttackSource.Axe) {
+        if(source == AttackSource.Sword) {
             oneshotSource.PlayOneShot(PhysicalHit);
         }
         if(source == AttackSource.Staff) {

@@ -251,7 +251,7 @@ public class LevelStatTracker : MonoBehaviour
 		if(e.TheValue.effects[0] is FoodEffect){
 			FoodUses ++;
 		}
-		if((e.TheValue.effects[0] is DamageEffect) && ( (e.TheValue.effects[0] as DamageEffect).AttackType == AttackType.Axe))
+		if((e.TheValue.effects[0] is DamageEffect) && ( (e.TheValue.effects[0] as DamageEffect).AttackType == AttackSource.Sword))
 		{
 			AxeUses ++;
 		}

@@ -22,7 +22,7 @@ public class SmashItemEffectProcessor : ItemEffectProcessorBase {
 				List<BreakyTile> chosenTiles = new List<BreakyTile>();
 				for(int x = 0; x < _grid.XSize; x++) {
 					for(int y = 0; y < _grid.YSize; y++) {
-						GameGridItem item1 = _grid._gridArray[x, y];
+						GridObject item1 = _grid._gridArray[x, y];
 						BreakyTile breaky = item1.breaky;
 						if(breaky && breaky.BlockType == (effect as BoardTransformEffect).fromType) {
 							chosenTiles.Add(breaky);
@@ -37,7 +37,7 @@ public class SmashItemEffectProcessor : ItemEffectProcessorBase {
 
 			if(effect is DamageEffect) {
 				DamageEffect damageEffect = effect as DamageEffect;
-                if (damageEffect.AttackType == AttackSource.Axe) {
+                if (damageEffect.AttackType == AttackSource.Sword) {
                     Jukebox.Get().PlayAxeThrow();
                 } else {
                     Jukebox.Get().PlaySpellThrow();

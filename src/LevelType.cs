@@ -1,0 +1,5 @@
+public enum LevelType
+{
+    StandardQuesting,
+    DistanceSmash
+}

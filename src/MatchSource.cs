@@ -1,0 +1,6 @@
+public enum MatchSource
+{
+    BoardMovement,
+    None,
+    ScrollTransform
+}

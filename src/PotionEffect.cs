@@ -1,0 +1,12 @@
+public enum PotionEffect
+{
+    Labourers,
+    Gamblers,
+    Security,
+    Midas,
+    BottledWind,
+    Heros,
+    Philanthropic,
+    Invulnerability,
+    Holdfast
+}

@@ -1,0 +1,6 @@
+public enum PotionItemType
+{
+    Shield,
+    Speed,
+    Score
+}

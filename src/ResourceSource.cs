@@ -1,0 +1,6 @@
+public enum ResourceSource
+{
+    Board,
+    Chest,
+    Loot
+}

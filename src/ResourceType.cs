@@ -1,0 +1,8 @@
+public enum ResourceType
+{
+    Gold,
+    Wood,
+    Stone,
+    Experience,
+    Score
+}

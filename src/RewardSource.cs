@@ -1,0 +1,8 @@
+public enum RewardSource
+{
+    Invariant,
+    Unspecified,
+    Mob,
+    Chest,
+    Objective
+}

@@ -1,0 +1,5 @@
+public enum StageInRank
+{
+    FirstStage,
+    SecondStage
+}

@@ -1,0 +1,7 @@
+public enum TownPointType
+{
+    Training,
+    Smithy,
+    Armourer,
+    Level
+}

@@ -1,0 +1,7 @@
+public enum UpgradeType
+{
+    Weapon,
+    Armour,
+    Shield,
+    Staff
+}
