@@ -1,0 +1,9 @@
+using UnityEngine;
+
+// Endgame: the credits.
+public static class Endgame
+{
+    public static void Build()
+    {
+    }
+}

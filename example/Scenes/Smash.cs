@@ -1,0 +1,9 @@
+using UnityEngine;
+
+// Smash: the smash run.
+public static class Smash
+{
+    public static void Build()
+    {
+    }
+}
