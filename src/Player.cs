@@ -104,7 +104,8 @@ public class Player : MonoBehaviour
 
 	public int RollStaffDamage(BattlefieldFilter filter)
 	{
-		return filter.WeaponDamage(UnityEngine.Random.Range(_ring.GetMinDamage(), _ring.GetMaxDamage() + 1));
+		// the filter's WeaponDamage is the sword's (Player.Weapon); the staff has no damage modifier
+		return UnityEngine.Random.Range(_ring.GetMinDamage(), _ring.GetMaxDamage() + 1);
 	}
 
 	public AttackSpecialEffect RollSpecialEffect(BattlefieldFilter filter)

@@ -17,6 +17,7 @@ public static class Boot
     public static void Again(string scene = "InitialScene")
     {
         EngineHost.Reset();
+        SerialisationHelper.ClearCaches();
         Scenes.RegisterAll();
         EngineHost.LoadScene(scene);
     }
