@@ -40,6 +40,8 @@ public class LevelDescriptor : ScriptableObject {
 		memento.ItemValues = ItemValues;
 		memento._levelItems = LevelItems;
 		memento.LevelType = this.LevelType;
+		memento._levelRank = _levelRank;
+		memento._levelObjectives = _levelObjectives;
 		
 		GameObject descriptorToken = new GameObject("Level Token",typeof(LevelDescriptorToken));
 		

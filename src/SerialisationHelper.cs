@@ -25,7 +25,6 @@ public class SerialisationHelper
     private const string AchievementProgress = "AchievementProgress";
     private const string VeryFirstRun = "VeryFirstRun";
     private const string SaidWhereAmI = "SaidWhereAmI";
-    private const string DoorOpen = "DoorOpen";
     private const string WhiteDragonKilled = "WhiteDragonKilled";
     private const string RedDragonKilled = "RedDragonKilled";
     private const string BlackDragonKilled = "BlackDragonKilled";
@@ -177,9 +176,10 @@ public class SerialisationHelper
         PlayerPrefs.Save();
     }
 
+    // The door out of the dungeon opens once the three dragons are dead (nothing else in the game opens it).
     public static bool GetDoorOpen()
     {
-        return PlayerPrefs.GetInt(DoorOpen, 0) == 1;
+        return AllDragonsKilled();
     }
 
     public static void SetWhiteDragonKilled()
@@ -416,7 +416,7 @@ public class SerialisationHelper
     public static void ExportData()
     {
         string[] textKeys = { PlayerKey, OwnedPerks, ObjectivesStatus, RanksUnlocked, ActivePotions, LifetimeStatsKey, AchievementProgress };
-        string[] numberKeys = { TopScore, TopTopScore, CreditsWatched, DoorOpen, WhiteDragonKilled, RedDragonKilled, BlackDragonKilled };
+        string[] numberKeys = { TopScore, TopTopScore, CreditsWatched, WhiteDragonKilled, RedDragonKilled, BlackDragonKilled };
 
         StringBuilder export = new StringBuilder();
         foreach (string key in textKeys)

@@ -17,6 +17,17 @@ public static class FingerGestures
     public static event FingerDragMoveEventHandler OnFingerDragMove;
     public static event FingerDragEndEventHandler OnFingerDragEnd;
 
+    // A new run of the player starts with no handlers (EngineHost.Reset).
+    internal static void Reset()
+    {
+        OnTap = null;
+        OnFingerDown = null;
+        OnFingerUp = null;
+        OnFingerDragBegin = null;
+        OnFingerDragMove = null;
+        OnFingerDragEnd = null;
+    }
+
     // Host side: the example's input raises the gestures it has recognised.
     public static void RaiseTap(Vector2 fingerPos)
     {

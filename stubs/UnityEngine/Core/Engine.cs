@@ -922,6 +922,7 @@ namespace UnityEngine
             Input.Reset();
             Screen.Reset();
             PlayerPrefs.Forget();
+            FingerGestures.Reset();
         }
     }
 }
