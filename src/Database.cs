@@ -627,6 +627,13 @@ public class Database : MonoBehaviour
         {
 	        _shieldmakerUpgradeLevels.Add(ReadUpgradeLevel(definition));
 		}
+
+        string alchemistUpgradeLevels = GetTextBetween( sourceFile.text, "<AlchemistUpgradeLevels>", "</AlchemistUpgradeLevels>" );
+        upgradeParser = new TextParser(alchemistUpgradeLevels, "<UpgradeLevel", "/>");
+        while( (definition = upgradeParser.GetNext()) != null )
+        {
+	        _alchemistUpgradeLevels.Add(ReadUpgradeLevel(definition));
+		}
 	}
 
 	BuildingUpgradeLevel ReadUpgradeLevel(string upgrade)

@@ -36,11 +36,12 @@ public class FingerNotifier : MonoBehaviour
     IEnumerator Show()
     {
         Vector3 home = transform.position;
+        float startAlpha = GetComponentInChildren<tk2dBaseSprite>().color.a;
         float shown = 0f;
         while (shown < showTime)
         {
             shown += Time.deltaTime;
-            float fadeIn = Mathf.Clamp01(shown / fadeTime);
+            float fadeIn = Mathf.Clamp01(startAlpha + shown / fadeTime);
             float fadeOut = Mathf.Clamp01((showTime - shown) / fadeTime);
             SetAlpha(Mathf.Min(fadeIn, fadeOut));
             transform.position = home + Vector3.up * Mathf.Abs(Mathf.Sin(shown * bobsPerSecond * Mathf.PI)) * bobHeight;

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // The screen a building opens: the building's level and its repair/upgrade (through UpgradeConfirmationGui),
-// and for the four kit buildings the kit piece (WeaponInformationPanel) with an UpgradePanel per part.
+// and for the four kit buildings the kit piece (WeaponInformationPanel) with an UpgradePanel per part;
+// the trainer sells perks and the alchemist (Puzzled) brews potions, one per offer row.
 public class OverworldGui : MonoBehaviour
 {
     public tk2dTextMesh titleMesh;
@@ -16,6 +18,8 @@ public class OverworldGui : MonoBehaviour
     // Three panels, one per part of the piece (material, type, finish); each carries a FingerTappable.
     public UpgradePanel[] upgradePanels;
     public UpgradeConfirmationGui upgradeConfirmationPrefab;
+    // Rows for the trainer's perks and the alchemist's potions; each carries a FingerTappable and a text mesh.
+    public FingerTappable[] offerRows;
 
     public string building;
 
@@ -26,6 +30,7 @@ public class OverworldGui : MonoBehaviour
     UpgradeType kitType;
     int maxPartLevel;
     BuildingUpgradeLevel nextLevel;
+    List<ScriptableObject> offers = new List<ScriptableObject>();
 
     public void OpenBuilding(string buildingKey)
     {
@@ -61,6 +66,11 @@ public class OverworldGui : MonoBehaviour
             int part = i;
             upgradePanels[i].GetComponent<FingerTappable>().OnTap += (sender, e) => BuyPart(part);
         }
+        for (int i = 0; i < offerRows.Length; i++)
+        {
+            int row = i;
+            offerRows[i].OnTap += (sender, e) => TakeOffer(row);
+        }
 
         Refresh();
     }
@@ -85,6 +95,7 @@ public class OverworldGui : MonoBehaviour
         {
             panel.gameObject.SetActiveRecursively(hasKit);
         }
+        ShowOffers(level);
         if (!hasKit)
         {
             return;
@@ -113,6 +124,61 @@ public class OverworldGui : MonoBehaviour
             string buttonText = next == null ? string.Empty : "Upgrade to " + next.UpgradeName;
             upgradePanels[i].InitialiseTo(parts[i], next, maxPartLevel, buttonText, next != null && CanAfford(next), kitType);
         }
+    }
+
+    // The trainer offers the perks its level allows, for experience; a built alchemist offers the potions of
+    // attained ranks, each turned on or off for the next run.
+    void ShowOffers(int level)
+    {
+        offers.Clear();
+        if (building == OverworldActioner.Trainer)
+        {
+            offers.AddRange(theDatabase.AllPerks.Where(p => !p.Aquired && p.LevelRequired <= level).Cast<ScriptableObject>());
+        }
+        if (building == OverworldActioner.Puzzled && level > 0)
+        {
+            offers.AddRange(theDatabase.AllPotions.Where(p => p.RankRequired == null || p.RankRequired.Attained).Cast<ScriptableObject>());
+        }
+
+        for (int i = 0; i < offerRows.Length; i++)
+        {
+            offerRows[i].gameObject.SetActiveRecursively(i < offers.Count);
+            if (i >= offers.Count)
+            {
+                continue;
+            }
+            tk2dTextMesh rowText = offerRows[i].GetComponent<tk2dTextMesh>();
+            Perk perk = offers[i] as Perk;
+            if (perk != null)
+            {
+                rowText.SetText(perk.PerkName + ": " + perk.Description + " (" + perk.ExpCost + " exp)");
+                offerRows[i].collider.enabled = thePlayer.Experience >= perk.ExpCost && thePlayer.Gold >= perk.GoldCost;
+            }
+            else
+            {
+                string potionName = ((Potion)offers[i]).PotionName;
+                rowText.SetText(potionName + (SerialisationHelper.IsPotionActive(potionName) ? ": On" : ": Off"));
+                offerRows[i].collider.enabled = true;
+            }
+        }
+    }
+
+    void TakeOffer(int row)
+    {
+        Perk perk = offers[row] as Perk;
+        if (perk != null)
+        {
+            thePlayer.RemoveMoney(perk.GoldCost, 0, 0, perk.ExpCost);
+            theDatabase.SetPerkOwned(perk);
+            thePlayer.Save();
+        }
+        else
+        {
+            string potionName = ((Potion)offers[row]).PotionName;
+            SerialisationHelper.SetPotionActive(potionName, !SerialisationHelper.IsPotionActive(potionName));
+        }
+        OverworldJukebox.Get().PlayGenericUIClick(0.8f);
+        Refresh();
     }
 
     // The three parts of a kit piece, in the panels' order.
