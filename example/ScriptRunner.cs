@@ -73,7 +73,8 @@ public class ScriptRunner
     void Drag(Vector2 from, Vector2 to)
     {
         FingerGestures.RaiseFingerDown(0, from);
-        FingerGestures.RaiseDragBegin(0, from, from);
+        // FingerGestures starts a drag once the finger has moved: the first step shows its direction.
+        FingerGestures.RaiseDragBegin(0, Vector2.Lerp(from, to, 1f / DragFrames), from);
         EngineHost.Step();
         Vector2 last = from;
         for (int i = 1; i <= DragFrames; i++)

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 // Static screen layout. Phones (iOS, Android) run portrait; every other player is a desktop in
-// landscape, 1024x768. Its camera sits at x 0, y 0 and sees at least x -106..106, y -80..80
-// (orthographic size 80 to 100): the corridor runs along the top half, the board sits in the
-// bottom half.
+// landscape, 1024x768. Its camera sits at x 0, y 0 and sees x -133..133, y -100..100
+// (orthographic size 100): the corridor runs along the top (y 50..100), above the board, which
+// fills LineScroller's wrap bounds (x -64..64, y -97..50).
 public static class Locator
 {
     public static bool MoreW;
@@ -27,18 +27,18 @@ public static class Locator
     // Where the character stands when the progress runs out (left end of the corridor).
     public static Vector3 LevelFailPosition()
     {
-        return new Vector3(-92f, 30f, LayerHelp.RoomComponentLayer);
+        return new Vector3(-92f, 66f, LayerHelp.RoomComponentLayer);
     }
 
     // Where the character stands at full progress (right end of the corridor).
     public static Vector3 RankUpPosition()
     {
-        return new Vector3(72f, 30f, LayerHelp.RoomComponentLayer);
+        return new Vector3(72f, 66f, LayerHelp.RoomComponentLayer);
     }
 
     public static Vector3 CorridorFlashPosition()
     {
-        return new Vector3(0f, 40f, LayerHelp.CorridorNotificationLayer + 1f);
+        return new Vector3(0f, 75f, LayerHelp.CorridorNotificationLayer + 1f);
     }
 
     public static float CorridorFlashXScale()
@@ -49,7 +49,7 @@ public static class Locator
     // Above the character's place near full progress.
     public static Vector3 RewardTickerPosition()
     {
-        return new Vector3(62f, 62f, LayerHelp.CorridorNotificationLayer);
+        return new Vector3(62f, 90f, LayerHelp.CorridorNotificationLayer);
     }
 
     public static Vector3 LevelCompletePopup()

@@ -91,7 +91,7 @@ public class RoomController : RoomControllerBase
 
         if (_pendingDestroyRoom != null)
         {
-            if (_pendingDestroyRoom.transform.position.x > 228)
+            if (_pendingDestroyRoom.transform.position.x < -228)
             {
                 Destroy(_pendingDestroyRoom.gameObject);
                 _pendingDestroyRoom = null;

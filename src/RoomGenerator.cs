@@ -223,6 +223,7 @@ public class RoomGenerator : RoomGeneratorBase
             RoomComponent theRC =  GetComponent();
             theRC.transform.position = vector3;
             theRC.transform.parent = roomParent.transform;
+            ObjectBroker.Get().EventPublisher.FireRoomComponentSpawned(theRC);
         }
     }
 

@@ -34,6 +34,7 @@ public class SmashDirector : GameDirectorBase
     private SmashInteractionController _theInteractionController;
     private InGameCharacterBase _theCharacter;
     private ColorChrome _colorChrome;
+    private BattlefieldFilter filter;
 
     void Start()
     {
@@ -42,7 +43,7 @@ public class SmashDirector : GameDirectorBase
         _theInteractionController = ObjectBroker.Get().InteractionController as SmashInteractionController;
         _theCharacter = ObjectBroker.Get().TheCharacter;
         _colorChrome = this.GetObjectOfType<ColorChrome>();
-        BattlefieldFilter filter = ObjectBroker.Get().BattlefieldFilter;
+        filter = ObjectBroker.Get().BattlefieldFilter;
         filter.Init();
 
         currentLevel = _levelLoader.GetLevel(tileGenerator);
@@ -54,6 +55,7 @@ public class SmashDirector : GameDirectorBase
         _theRoomController.levelRank = currentLevel.levelRank;
         _theRoomController.Initialise();
         SetSpeed(baseSpeed);
+        _theEventPublisher.FoodEaten += _theEventPublisher_FoodEaten;
 
         StartCoroutine(MoveTransitionAway());
         StartCoroutine(StartRun());
@@ -136,6 +138,12 @@ public class SmashDirector : GameDirectorBase
         timeInHulkRemaining = hulkTime;
         SetSpeed(currentSpeed);
         _colorChrome.DoBoost();
+    }
+
+    // Food boosts the run as it boosts a dungeon run's time.
+    private void _theEventPublisher_FoodEaten(object sender, EventArgs<FoodEffect> e)
+    {
+        BoostTime(filter.FoodBonus(e.TheValue.EnergyBoost), false);
     }
 
     public override void BoostTime(int matchCount, bool characterShift)

@@ -1,9 +1,114 @@
+using System.Collections.Generic;
 using UnityEngine;
 
-// Smash: the smash run.
+// Smash: the smash run. The corridor along the top scrolls at the run's speed with blocks of one
+// tile type standing in it, the board below it (the same board as a dungeon run), the inventory
+// on the left, the speed on the right, and the smash services: the director (with the
+// ObjectBroker), the smash rooms and their generator, the character with the smash interaction
+// controller, the smash item effects and the charge bar's prefab.
 public static class Smash
 {
     public static void Build()
     {
+        Camera camera = Scenes.MainCamera();
+        camera.transform.position = new Vector3(0, 0, LayerHelp.cameraPosition);
+        camera.gameObject.AddComponent<ShakeController>();
+        Scenes.Initialiser();
+
+        var publisher = Scenes.Object<EventPublisher>("EventPublisher");
+        var filter = Scenes.Object<BattlefieldFilter>("BattlefieldFilter");
+        Jukebox();
+
+        var scoreCounter = Scenes.Object<ScoreCounter>("ScoreCounter");
+        scoreCounter.transform.position = new Vector3(100, 40, -3);
+        scoreCounter.scoreText = Scenes.Text(scoreCounter.gameObject, "0");
+        var scoreTracker = Scenes.Object<ScoreTracker>("ScoreTracker");
+        scoreTracker._scoreCounter = scoreCounter;
+        scoreTracker.filter = filter;
+        var speedCounter = Scenes.Object<SpeedCounter>("SpeedCounter");
+        speedCounter.transform.position = new Vector3(100, 10, -3);
+        speedCounter._speedMesh = Scenes.Text(speedCounter.gameObject, "100%");
+
+        BoardPart board = BoardPart.Build(publisher, filter, scoreTracker);
+        var tilePool = Object.FindObjectOfType(typeof(TilePool)) as TilePool;
+
+        var director = Scenes.Object<SmashDirector>("SmashDirector");
+        director.gameObject.AddComponent<ObjectBroker>();
+        director._matchHandler = board.Handler;
+        director._levelLoader = director.gameObject.AddComponent<LevelLoader>();
+        director.tileGenerator = board.Generator;
+        director._boardLoader = board.Loader;
+        director._speedCounter = speedCounter;
+
+        var roomController = Scenes.Object<SmashRoomController>("SmashRoomController");
+        roomController.roomDoorPrefab = RunPrefabs.RoomDoor(RunPrefabs.LockDisplay(), RunPrefabs.CorridorNotification());
+        roomController.roomParent = new GameObject("Rooms").transform;
+        roomController.roomParent.position = new Vector3(0, RunPrefabs.CorridorY, 0);
+        var generator = roomController.gameObject.AddComponent<SmashRoomGenerator>();
+        roomController._generator = generator;
+        generator.roomPrefabs = new List<Room> { RunPrefabs.Room("StoneRoom", "Room_Stone", 2), RunPrefabs.Room("MossRoom", "Room_Moss", 2) };
+        generator.currentRoomPrefab = generator.roomPrefabs[0];
+        generator.smashComponentPrefab = SmashComponentPrefab();
+        generator._smashDirector = director;
+        generator._tilePool = tilePool;
+        generator._matchHelper = board.Helper;
+
+        var character = Scenes.Object<InGameCharacter>("Character");
+        character.transform.position = new Vector3(-150, RunPrefabs.CorridorY, LayerHelp.RoomComponentLayer);
+        character.animationComponent = character.gameObject.AddComponent<tk2dAnimatedSprite>();
+        character.animationComponent.SetSprite("Character");
+        Scenes.Box(character.gameObject, new Vector3(12, 20, 10));
+        var interaction = character.gameObject.AddComponent<SmashInteractionController>();
+        interaction.chargeBarPrefab = Scenes.Prefab<ChargeBar>("ChargeBar");
+
+        Inventory();
+        Scenes.Object<SmashItemEffectProcessor>("SmashItemEffectProcessor")._grid = board.Grid;
+
+        var chrome = Scenes.Object<ColorChrome>("ColorChrome");
+        chrome.transform.position = new Vector3(0, 75, 1);
+        chrome.chromeSprites = new[] { Scenes.Sprite(chrome.gameObject, "CorridorChrome") };
+    }
+
+    // A block: its tiles are taken from the TilePool when it spawns; its collider is what the
+    // character runs into.
+    static SmashComponent SmashComponentPrefab()
+    {
+        var smash = Scenes.Prefab<SmashComponent>("SmashComponent");
+        Scenes.Box(smash.gameObject, new Vector3(8, 24, 10)).center = new Vector3(0, 8, 0);
+        return smash;
+    }
+
+    static void Jukebox()
+    {
+        var jukebox = Scenes.Object<Jukebox>("Jukebox");
+        jukebox.tileSource = jukebox.gameObject.AddComponent<AudioSource>();
+        jukebox.musicSource = jukebox.gameObject.AddComponent<AudioSource>();
+        jukebox.oneshotSource = jukebox.gameObject.AddComponent<AudioSource>();
+        jukebox.matchSource = jukebox.gameObject.AddComponent<AudioSource>();
+        jukebox.objectiveSource = jukebox.gameObject.AddComponent<AudioSource>();
+        jukebox.ScrollTransformSource = jukebox.gameObject.AddComponent<AudioSource>();
+        jukebox.musicTracks = new List<AudioClip> { new AudioClip() };
+    }
+
+    // The backpack on the left of the board: three slots, a tap on one uses its item.
+    static void Inventory()
+    {
+        var inventory = Scenes.Object<InventoryController>("InventoryController");
+        inventory.transform.position = new Vector3(-100, -40, -3);
+        inventory.displayParent = inventory.transform;
+        inventory.displayPositionWithThree = new Vector3(-100, -40, -3);
+        inventory.displayPositionWithTwo = new Vector3(-100, -25, -3);
+        inventory.inventoryItemPrefab = RunPrefabs.InventoryItem();
+        inventory.invalidPrefab = RunPrefabs.InvalidNotifier();
+        inventory.slots = new List<InventorySlot>();
+        for (int i = 0; i < 3; i++)
+        {
+            var slot = Scenes.Child<InventorySlot>(inventory, "Slot" + (i + 1), new Vector3(0, 30 * i, 0));
+            Scenes.Sprite(slot.gameObject, "GenericSquareButton");
+            Scenes.Box(slot.gameObject, new Vector3(22, 22, 1));
+            slot.gameObject.AddComponent<FingerTappable>();
+            inventory.slots.Add(slot);
+        }
+        inventory.thirdItemSlot = inventory.slots[2];
     }
 }
