@@ -17,7 +17,7 @@ public static class Smash
 
         var publisher = Scenes.Object<EventPublisher>("EventPublisher");
         var filter = Scenes.Object<BattlefieldFilter>("BattlefieldFilter");
-        Jukebox();
+        WideTestbed.Jukebox();
 
         var scoreCounter = Scenes.Object<ScoreCounter>("ScoreCounter");
         scoreCounter.transform.position = new Vector3(100, 40, -3);
@@ -61,7 +61,7 @@ public static class Smash
         var interaction = character.gameObject.AddComponent<SmashInteractionController>();
         interaction.chargeBarPrefab = Scenes.Prefab<ChargeBar>("ChargeBar");
 
-        Inventory();
+        WideTestbed.Inventory();
         Scenes.Object<SmashItemEffectProcessor>("SmashItemEffectProcessor")._grid = board.Grid;
 
         var chrome = Scenes.Object<ColorChrome>("ColorChrome");
@@ -76,39 +76,5 @@ public static class Smash
         var smash = Scenes.Prefab<SmashComponent>("SmashComponent");
         Scenes.Box(smash.gameObject, new Vector3(8, 24, 10)).center = new Vector3(0, 8, 0);
         return smash;
-    }
-
-    static void Jukebox()
-    {
-        var jukebox = Scenes.Object<Jukebox>("Jukebox");
-        jukebox.tileSource = jukebox.gameObject.AddComponent<AudioSource>();
-        jukebox.musicSource = jukebox.gameObject.AddComponent<AudioSource>();
-        jukebox.oneshotSource = jukebox.gameObject.AddComponent<AudioSource>();
-        jukebox.matchSource = jukebox.gameObject.AddComponent<AudioSource>();
-        jukebox.objectiveSource = jukebox.gameObject.AddComponent<AudioSource>();
-        jukebox.ScrollTransformSource = jukebox.gameObject.AddComponent<AudioSource>();
-        jukebox.musicTracks = new List<AudioClip> { new AudioClip() };
-    }
-
-    // The backpack on the left of the board: three slots, a tap on one uses its item.
-    static void Inventory()
-    {
-        var inventory = Scenes.Object<InventoryController>("InventoryController");
-        inventory.transform.position = new Vector3(-100, -40, -3);
-        inventory.displayParent = inventory.transform;
-        inventory.displayPositionWithThree = new Vector3(-100, -40, -3);
-        inventory.displayPositionWithTwo = new Vector3(-100, -25, -3);
-        inventory.inventoryItemPrefab = RunPrefabs.InventoryItem();
-        inventory.invalidPrefab = RunPrefabs.InvalidNotifier();
-        inventory.slots = new List<InventorySlot>();
-        for (int i = 0; i < 3; i++)
-        {
-            var slot = Scenes.Child<InventorySlot>(inventory, "Slot" + (i + 1), new Vector3(0, 30 * i, 0));
-            Scenes.Sprite(slot.gameObject, "GenericSquareButton");
-            Scenes.Box(slot.gameObject, new Vector3(22, 22, 1));
-            slot.gameObject.AddComponent<FingerTappable>();
-            inventory.slots.Add(slot);
-        }
-        inventory.thirdItemSlot = inventory.slots[2];
     }
 }

@@ -102,7 +102,7 @@ public static class WideTestbed
         chrome.chromeSprites = new[] { Scenes.Sprite(chrome.gameObject, "CorridorChrome") };
     }
 
-    static void Jukebox()
+    public static void Jukebox()
     {
         var jukebox = Scenes.Object<Jukebox>("Jukebox");
         jukebox.tileSource = jukebox.gameObject.AddComponent<AudioSource>();
@@ -115,7 +115,7 @@ public static class WideTestbed
     }
 
     // The backpack on the left of the board: three slots, a tap on one uses its item.
-    static void Inventory()
+    public static void Inventory()
     {
         var inventory = Scenes.Object<InventoryController>("InventoryController");
         inventory.transform.position = new Vector3(-100, -40, -3);
