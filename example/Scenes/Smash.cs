@@ -10,21 +10,14 @@ public static class Smash
 {
     public static void Build()
     {
-        Camera camera = Scenes.MainCamera();
-        camera.transform.position = new Vector3(0, 0, LayerHelp.cameraPosition);
-        camera.gameObject.AddComponent<ShakeController>();
+        WideTestbed.RunCamera();
         Scenes.Initialiser();
 
         var publisher = Scenes.Object<EventPublisher>("EventPublisher");
         var filter = Scenes.Object<BattlefieldFilter>("BattlefieldFilter");
         WideTestbed.Jukebox();
 
-        var scoreCounter = Scenes.Object<ScoreCounter>("ScoreCounter");
-        scoreCounter.transform.position = new Vector3(100, 40, -3);
-        scoreCounter.scoreText = Scenes.Text(scoreCounter.gameObject, "0");
-        var scoreTracker = Scenes.Object<ScoreTracker>("ScoreTracker");
-        scoreTracker._scoreCounter = scoreCounter;
-        scoreTracker.filter = filter;
+        var scoreTracker = WideTestbed.Score(filter);
         var speedCounter = Scenes.Object<SpeedCounter>("SpeedCounter");
         speedCounter.transform.position = new Vector3(100, 10, -3);
         speedCounter._speedMesh = Scenes.Text(speedCounter.gameObject, "100%");

@@ -9,9 +9,7 @@ public static class WideTestbed
 {
     public static void Build()
     {
-        Camera camera = Scenes.MainCamera();
-        camera.transform.position = new Vector3(0, 0, LayerHelp.cameraPosition);
-        camera.gameObject.AddComponent<ShakeController>();
+        WideTestbed.RunCamera();
         Scenes.Initialiser();
 
         var publisher = Scenes.Object<EventPublisher>("EventPublisher");
@@ -21,12 +19,7 @@ public static class WideTestbed
         var itemRoller = Scenes.Object<ItemRoller>("ItemRoller");
         itemRoller.maxRollsBeforeFind = 10;
 
-        var scoreCounter = Scenes.Object<ScoreCounter>("ScoreCounter");
-        scoreCounter.transform.position = new Vector3(100, 40, -3);
-        scoreCounter.scoreText = Scenes.Text(scoreCounter.gameObject, "0");
-        var scoreTracker = Scenes.Object<ScoreTracker>("ScoreTracker");
-        scoreTracker._scoreCounter = scoreCounter;
-        scoreTracker.filter = filter;
+        var scoreTracker = WideTestbed.Score(filter);
         var shieldCounter = Scenes.Object<ShieldCounter>("ShieldCounter");
         shieldCounter.transform.position = new Vector3(100, 10, -3);
         shieldCounter._valueText = Scenes.Text(shieldCounter.gameObject, "");
@@ -100,6 +93,26 @@ public static class WideTestbed
         var chrome = Scenes.Object<ColorChrome>("ColorChrome");
         chrome.transform.position = new Vector3(0, 75, 1);
         chrome.chromeSprites = new[] { Scenes.Sprite(chrome.gameObject, "CorridorChrome") };
+    }
+
+    // The camera of a run, at the run's depth, with the ShakeController that shakes the screen.
+    public static void RunCamera()
+    {
+        Camera camera = Scenes.MainCamera();
+        camera.transform.position = new Vector3(0, 0, LayerHelp.cameraPosition);
+        camera.gameObject.AddComponent<ShakeController>();
+    }
+
+    // The score on the right, and the tracker that adds to it through the filter.
+    public static ScoreTracker Score(BattlefieldFilter filter)
+    {
+        var scoreCounter = Scenes.Object<ScoreCounter>("ScoreCounter");
+        scoreCounter.transform.position = new Vector3(100, 40, -3);
+        scoreCounter.scoreText = Scenes.Text(scoreCounter.gameObject, "0");
+        var scoreTracker = Scenes.Object<ScoreTracker>("ScoreTracker");
+        scoreTracker._scoreCounter = scoreCounter;
+        scoreTracker.filter = filter;
+        return scoreTracker;
     }
 
     public static void Jukebox()
