@@ -315,6 +315,7 @@ public class GameDirector : GameDirectorBase
 			_currentLevelRank = futureRank;
 		}
 		currentStageInRank = StageInRank.FirstStage;
+		this._theRoomController.DoFirstStage();
 		TimeInStage = 0;
 		_theRoomController.GenerateRankUpRoom(futureRank);
 	}

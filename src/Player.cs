@@ -30,7 +30,7 @@ public class Player : MonoBehaviour
 	public Shield Shield { get { return _shield; } set { _shield = value; } }
 	public Ring Ring { get { return _ring; } set { _ring = value; } }
 
-	public List<InactiveInventoryItem> CurrentInventory { get { return _currentInventory; } set { _currentInventory = value; } }
+	public List<InactiveInventoryItem> CurrentInventory { get { return _currentInventory; } set { _currentInventory = value; Save(); } }
 
 	public float FindChance { get { return _findChance; } }
 

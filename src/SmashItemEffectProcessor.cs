@@ -55,6 +55,7 @@ public class SmashItemEffectProcessor : ItemEffectProcessorBase {
 			}
 
 			if(effect is UnlockEffect) {
+				Destroy(item.gameObject);
 				return false;
 			}
 

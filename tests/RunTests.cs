@@ -237,6 +237,8 @@ public class RunTests
         director.BoostTime(8, false);
         Assert.Equal(progress + 2f, director.currentProgress, 3);
 
+        ObjectBroker.Get().EventPublisher.FireItemFound(interaction.transform.position, Item("Bread"));
+        EngineHost.RunFor(2f);
         director.currentProgress = 0.5f;
         director._scoreTracker.AddOtherScore(5000);
         EngineHost.RunFor(4f);
@@ -253,6 +255,7 @@ public class RunTests
 
         Script("tap " + Screen(end._OKButton), "wait 1");
         Assert.Equal("NewOverworldLandscape", Application.loadedLevelName);
+        Assert.EndsWith("Inventory=Bread", SerialisationHelper.GetPlayerString());
     }
 
     [Fact]
@@ -270,6 +273,7 @@ public class RunTests
         director.TimeInStage = 61f;
         EngineHost.Step();
         Assert.Equal("Adventurer", director.CurrentLevelRank.RankName);
+        Assert.Equal(0.5f, generator.desiredSpawnToNoSpawnRatio, 3);
         Assert.Equal("RankUpRoom(Clone)", generator.GetNewRoom().name);
     }
 

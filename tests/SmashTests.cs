@@ -199,6 +199,7 @@ public class SmashTests
         Boot.Again("Smash");
         Script("wait 3", "tap 128 288", "wait 0.1");
         Assert.NotNull(Boot.Find<InvalidNotifier>());
+        Assert.Single(Object.FindObjectsOfType(typeof(InventoryItem)));
 
         TheGrid grid = Boot.Find<TheGrid>();
         int swords = grid._gridArray.Cast<GridObject>().Count(t => t.breaky.BlockType == BlockType.Sword);
