@@ -51,6 +51,8 @@ public static class Smash
         character.animationComponent = character.gameObject.AddComponent<tk2dAnimatedSprite>();
         character.animationComponent.SetSprite("Character");
         Scenes.Box(character.gameObject, new Vector3(12, 20, 10));
+        // The moving character carries the Rigidbody, so the smash blocks trigger against it alone.
+        character.gameObject.AddComponent<Rigidbody>();
         var interaction = character.gameObject.AddComponent<SmashInteractionController>();
         interaction.chargeBarPrefab = Scenes.Prefab<ChargeBar>("ChargeBar");
 

@@ -50,6 +50,8 @@ public static class Town
         character.animationComponent = character.gameObject.AddComponent<tk2dAnimatedSprite>();
         character.animationComponent.SetSprite("Sleep");
         Scenes.Box(character.gameObject, new Vector3(10, 16, 1));
+        // The walking character carries the Rigidbody, so the twinkle trigger can meet it.
+        character.gameObject.AddComponent<Rigidbody>();
         character.currentNavPoint = bed;
         character.bed = bed;
         character.actioner = actioner;

@@ -77,6 +77,9 @@ public static class WideTestbed
         character.animationComponent.SetSprite("Character");
         Scenes.Box(character.gameObject, new Vector3(12, 20, 10));
         Scenes.Box(Scenes.Child(character, "TightCharacterCollider", Vector3.zero), new Vector3(4, 16, 10));
+        // The moving character carries the Rigidbody: its colliders (the tight one too) are what
+        // room components, tutorial triggers and the leeway resetter meet; they never meet each other.
+        character.gameObject.AddComponent<Rigidbody>();
         character.attackOffset = new Vector3(-8, 0, 0);
         character.attackTime = 0.15f;
         character.waitTime = 0.1f;

@@ -1,6 +1,7 @@
-// Stand-in for Unity's Collider, BoxCollider and Physics (UnityEngine): box colliders that can
-// be enabled or not, world bounds, and Physics.Raycast hitting the nearest enabled collider of an
-// active scene object. The engine raises OnTriggerEnter/Stay/Exit (see Engine.Triggers).
+// Stand-in for Unity's Collider, BoxCollider, Rigidbody and Physics (UnityEngine): box colliders
+// that can be enabled or not, world bounds, and Physics.Raycast hitting the nearest enabled
+// collider of an active scene object. The engine raises OnTriggerEnter/Stay/Exit (see
+// Engine.Triggers) only where one of the pair has a Rigidbody on itself or a parent.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -23,6 +24,11 @@ namespace UnityEngine
         {
             get { return Engine.WorldBox(transform, center, size); }
         }
+    }
+
+    // No dynamics: it only marks the object, and its children's colliders, as a body for triggers.
+    public class Rigidbody : Component
+    {
     }
 
     public static class Physics

@@ -724,7 +724,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < live.Length; j++)
                 {
                     Transform a = live[i].transform, b = live[j].transform;
-                    if (a.IsChildOf(b) || b.IsChildOf(a))
+                    if (a.IsChildOf(b) || b.IsChildOf(a) || !(HasBody(a) || HasBody(b)))
                         continue;
                     if (Overlap(boxes[i], boxes[j]))
                         now.Add((live[i], live[j]));
@@ -743,6 +743,15 @@ namespace UnityEngine
                     Tell(pair.Item1, pair.Item2, "OnTriggerExit");
                     Tell(pair.Item2, pair.Item1, "OnTriggerExit");
                 }
+        }
+
+        // As Unity: a trigger pair needs a Rigidbody on one side, on the collider's object or a parent.
+        static bool HasBody(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.gameObject.GetComponent<Rigidbody>())
+                    return true;
+            return false;
         }
 
         static void Tell(Collider self, Collider other, string message)
