@@ -21,6 +21,7 @@ public class OverworldActioner : MonoBehaviour
     public OverworldGui overworldGuiPrefab;
     public OverworldGui currentGui;
     public LevelTransition levelTransitionPrefab;
+    bool doingTransition;
 
     void Start()
     {
@@ -68,6 +69,11 @@ public class OverworldActioner : MonoBehaviour
     // handed over in a LevelDescriptorToken that LevelLoader reads.
     void StartRun()
     {
+        if (doingTransition)
+        {
+            return;
+        }
+        doingTransition = true;
         Database database = ObjectBroker.Get().Database;
         Rank rank = database.GetHighestAvailableRank();
 

@@ -21,10 +21,16 @@ public class AchievementTests
     public void ConnectingReconcilesSavedProgressWithSteamBothWays()
     {
         Socialite socialite = Start();
+        EngineHost.RunFor(1f);
+        socialite.ReportAchievement("Vibranium", 100);
+        PlayerPrefs.DeleteAll(); // the save is reset; Steam keeps what it was told
+
+        Boot.Again("WorldMap");
+        socialite = Boot.Find<Socialite>();
         SerialisationHelper.SetAchievementProgress("Excalibur", 100);
         EngineHost.Step();
-        socialite.impl.DoReportAchievement("Vibranium", 100); // earned on another machine
         Assert.False(socialite.connected);
+        Assert.Equal(0, SerialisationHelper.GetAcheivementProgress("Vibranium"));
 
         EngineHost.RunFor(1f);
 

@@ -10,6 +10,7 @@ public static class Boot
     public static void Fresh(string scene = "InitialScene")
     {
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"));
+        Environment.SetEnvironmentVariable("STEAM_ACHIEVEMENTS", Path.Combine(Path.GetTempPath(), "steam-" + Guid.NewGuid().ToString("N") + ".txt"));
         Again(scene);
     }
 

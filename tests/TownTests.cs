@@ -184,8 +184,9 @@ public class TownTests
         for (int frame = 0; frame < 600 && Boot.Find<LevelTransition>() == null; frame++) EngineHost.Step();
         Assert.Contains(EngineHost.SceneObjects, o => o.name == "PotionText(Clone)" && o.GetComponent<tk2dTextMesh>().text == "Peasant's Tonic");
 
-        Script("wait 0.5");
+        Script("tap 934 154", "wait 0.5");
         Assert.Equal("WideTestbed", Application.loadedLevelName);
+        Assert.Single(Object.FindObjectsOfType(typeof(LevelDescriptorToken)));
         LevelDescriptorToken token = Boot.Find<LevelDescriptorToken>();
         Assert.Equal("Squire", token._actual.LevelRank.RankName);
         Assert.Equal(new[] { 1, 3, 4 }, token._actual.LevelObjectives.Select(o => o.ObjectiveIndex));

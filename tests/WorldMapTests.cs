@@ -37,5 +37,6 @@ public class WorldMapTests
         LevelDescriptorToken token = Boot.Find<LevelDescriptorToken>();
         Assert.Equal("Squire", token._actual.LevelRank.RankName);
         Assert.Equal(new[] { 4, 5, 6 }, token._actual.LevelObjectives.Select(o => o.ObjectiveIndex));
+        Assert.IsType<InactiveInventoryItem>(token._actual.LevelRank.RollLoot(100, 0));
     }
 }

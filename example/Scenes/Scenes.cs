@@ -11,8 +11,8 @@ public static class Scenes
     public static void RegisterAll()
     {
         EngineHost.RegisterScene("InitialScene", InitialScene.Build);
-        EngineHost.RegisterScene("NewOverworldLandscape", Town.Build);
-        EngineHost.RegisterScene("NewOverworld", Town.Build);
+        EngineHost.RegisterScene("NewOverworldLandscape", NewOverworldLandscape.Build);
+        EngineHost.RegisterScene("NewOverworld", NewOverworldLandscape.Build);
         EngineHost.RegisterScene("WideTestbed", WideTestbed.Build);
         EngineHost.RegisterScene("testbed", WideTestbed.Build);
         EngineHost.RegisterScene("Smash", Smash.Build);

@@ -1,6 +1,10 @@
 // Stand-in for the Steam achievement bridge (Steamworks): answers as Steam would for a signed-in desktop user.
-// Steam keeps the achievements itself; this stand-in keeps them in memory for the run.
+// Steam keeps the achievements on its server, across runs; this stand-in keeps them in the file named by the
+// environment variable STEAM_ACHIEVEMENTS, else SteamAchievements.txt in the working folder: name, tab, progress.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public class NewSocialiteSteam : SocialiteImpl
@@ -17,6 +21,20 @@ public class NewSocialiteSteam : SocialiteImpl
         "Drinking Problem", "Big Hitter", "Freedom"
     };
 
+    private static string FilePath
+    {
+        get
+        {
+            string path = Environment.GetEnvironmentVariable("STEAM_ACHIEVEMENTS");
+            return string.IsNullOrEmpty(path) ? "SteamAchievements.txt" : path;
+        }
+    }
+
+    private void Save()
+    {
+        File.WriteAllLines(FilePath, dict.Values.Select(a => a.AcheivementName + "\t" + a.PercentProgress));
+    }
+
     public void Initialise()
     {
         dict = new Dictionary<string, SoleAchievement>();
@@ -28,6 +46,18 @@ public class NewSocialiteSteam : SocialiteImpl
                 AcheivementName = AchievementNames[i],
                 AchievementDescription = string.Empty
             };
+        }
+        if (File.Exists(FilePath))
+        {
+            foreach (string line in File.ReadAllLines(FilePath))
+            {
+                string[] parts = line.Split('\t');
+                SoleAchievement achievement;
+                if (parts.Length == 2 && dict.TryGetValue(parts[0], out achievement))
+                {
+                    achievement.PercentProgress = int.Parse(parts[1]);
+                }
+            }
         }
         ready = true;
         Debug.Log("Steam: signed in, " + dict.Count + " achievements");
@@ -54,6 +84,7 @@ public class NewSocialiteSteam : SocialiteImpl
         if (progress > achievement.PercentProgress)
         {
             achievement.PercentProgress = progress;
+            Save();
         }
         if (achievement.PercentProgress >= 100)
         {
@@ -75,6 +106,7 @@ public class NewSocialiteSteam : SocialiteImpl
         {
             achievement.PercentProgress = 0;
         }
+        Save();
         Debug.Log("Steam: achievements reset");
     }
 }

@@ -1,12 +1,12 @@
 using UnityEngine;
 
-// Town: the town (NewOverworldLandscape): the character asleep in bed, the NavPoint graph it walks
+// NewOverworldLandscape: the town (NewOverworld too): the character asleep in bed, the NavPoint graph it walks
 // (named by building key, plus the Dungeon's door), the OverworldActioner that opens a building's
 // screen (OverworldGui) or starts a run (LevelTransition), the title (InitialDisplay) with its
 // finger hints, the jukebox, the achievement watcher, and the services the scripts find.
 // World units: the camera shows x -133..133, y -100..100; the camera sits back at z -100 so the
 // screens (z -20 .. -30) stand in front of it.
-public static class Town
+public static class NewOverworldLandscape
 {
     public static void Build()
     {
