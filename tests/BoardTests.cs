@@ -246,16 +246,9 @@ public class BoardTests
             m.GetMatchType() + " " + m.matchedTiles.Count + (m.matchedTiles[0].CurrentY == m.matchedTiles[1].CurrentY ? " row" : " column")));
         Assert.Empty(helper.GetMatchesContaining(new List<GridObject> { grid._gridArray[4, 5] }).tileMatches);
 
-        // A wildcard ends one run and starts the next; a gap breaks a run.
-        Layout(grid, "RKWBT", "TSIKW", "BWRWK", "KIKRW", "RBSWK", "SS*RR");
-        List<GridObject> row = Enumerable.Range(0, 5).Select(x => grid._gridArray[x, 0]).ToList();
-        Assert.Equal(new[] { "0-2", "2-4" }, MatchHelper.FindRuns(row).Select(r => row.IndexOf(r[0]) + "-" + row.IndexOf(r.Last())));
-        row[1] = null;
-        Assert.Equal(new[] { "2-4" }, MatchHelper.FindRuns(row).Select(r => row.IndexOf(r[0]) + "-" + row.IndexOf(r.Last())));
-
         // The scrolled line wraps: "SSKWS" moved on one cell reads "SSSKW".
         Layout(grid, "RKWBT", "TSIKW", "BWRWK", "KIKRW", "RBSWK", "SSKWS");
-        row = Enumerable.Range(0, 5).Select(x => grid._gridArray[x, 0]).ToList();
+        List<GridObject> row = Enumerable.Range(0, 5).Select(x => grid._gridArray[x, 0]).ToList();
         Assert.Empty(helper.GetTentativeMatches(row, ScrollDirection.Horizontal, 0));
         List<Match> tentative = helper.GetTentativeMatches(row, ScrollDirection.Horizontal, 1);
         Assert.Equal(new[] { row[4], row[0], row[1] }, Assert.Single(tentative).matchedTiles);

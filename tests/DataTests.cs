@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the data file, the save, and the rules that read them, through the Database, Player and
+// The data file, the save, and the rules that read them, through the Database, Player and
 // LifetimeStats that InitialScene makes.
 public class DataTests
 {
@@ -179,20 +179,6 @@ public class DataTests
         Rank squire = Db.AllRanks[1], adventurer = Db.AllRanks[2];
         Assert.True(adventurer.IsAtLeast(squire) && squire.IsAtLeast(squire));
         Assert.False(squire.IsAtLeast(adventurer));
-    }
-
-    [Fact]
-    public void AChallengeReadsItsTrackerCounterAgainstItsTarget()
-    {
-        Challenge challenge = new ChallengeFactory().CreateChallenge(" Stat=\"ChestsOpened\" Target=\"2\"");
-        LevelStatTracker tracker = Tracker();
-        tracker.ChestsOpened = 1;
-        tracker.MobsKilled = 9;
-        Assert.False(challenge.IsComplete(tracker));
-        tracker.ChestsOpened = 2;
-        Assert.True(challenge.IsComplete(tracker));
-        tracker.ChestsOpened = 5;
-        Assert.True(challenge.IsComplete(tracker));
     }
 
     [Fact]

@@ -148,15 +148,17 @@ public class RunTests
         RoomMob mob = (RoomMob)interaction.currentlyEngagedComponent;
         mob._baseMob = ObjectBroker.Get().Database._allRoomMobs.First(m => m.IsRanged);
         GameDirector director = Boot.Find<GameDirector>();
-        director.currentShieldValue = 0;
+        director.currentShieldValue = 4;
         var hits = 0;
         ObjectBroker.Get().EventPublisher.ProjectileHit += (o, e) => hits++;
 
         mob.DoAttack();
         Assert.NotNull(Boot.Find<Projectile>());
+        Assert.Equal(4, director.currentShieldValue);
         EngineHost.RunFor(1f);
         Assert.Equal(1, hits);
         Assert.Null(Boot.Find<Projectile>());
+        Assert.True(director.currentShieldValue < 4);
     }
 
     [Fact]

@@ -9,11 +9,8 @@ using Xunit;
 // the character stands at 343,637 once the run has started.
 public class SmashTests
 {
-    public static readonly List<string> Played = new List<string>();
-
     static void Script(params string[] lines)
     {
-        Played.AddRange(lines);
         new ScriptRunner(TextWriter.Null).Run(lines);
     }
 
@@ -115,7 +112,7 @@ public class SmashTests
         Assert.Equal("110%", Boot.Find<SpeedCounter>()._speedMesh.text);
 
         block = WaitForBlock();
-        while (block != null)
+        for (float t = 0; t < 30f && block != null; t += 0.1f)
         {
             Script("wait 0.1");
         }
@@ -124,7 +121,7 @@ public class SmashTests
         Assert.Equal(0, Director.smashesSinceCharge);
 
         block = WaitForBlock();
-        while (block != null)
+        for (float t = 0; t < 30f && block != null; t += 0.1f)
         {
             Script("wait 0.1");
         }
@@ -165,7 +162,7 @@ public class SmashTests
         Script("wait 0.5");
         Assert.True(bar == null);
         Assert.Equal(-speed * 2f * 1.5f * 0.5f, rooms.position.x - x, 1);
-        while (Director.timeInHulkRemaining > 0f)
+        for (float t = 0; t < 30f && Director.timeInHulkRemaining > 0f; t += 0.1f)
         {
             Script("wait 0.1");
         }

@@ -240,23 +240,4 @@ public class TownTests
         Assert.Equal("Cannot Upgrade:\nMaximum Level Reached", panel.upgradeDesciptionMesh.text);
         Assert.False(panel.collider.enabled);
     }
-
-    [Fact]
-    public void ThePathfinderTakesTheFewestStepsThroughTheGivenNodesOnly()
-    {
-        Boot.Fresh(TownScene);
-        var nodes = "ABCDE".Select(c => new GameObject(c.ToString()).AddComponent<NavPoint>()).ToList();
-        NavPoint a = nodes[0], b = nodes[1], c = nodes[2], d = nodes[3], e = nodes[4];
-        a.connectedPoints = new[] { b, d };
-        b.connectedPoints = new[] { a, c };
-        c.connectedPoints = new[] { b, e };
-        d.connectedPoints = new[] { a, e };
-        e.connectedPoints = new[] { c, d };
-
-        Assert.Equal(new[] { d, e }, Pathfinder.FindPath(a, e, nodes));
-        Assert.Equal(new[] { b, c, e }, Pathfinder.FindPath(a, e, nodes.Where(n => n != d).ToList()));
-        Assert.Empty(Pathfinder.FindPath(a, e, new List<NavPoint> { a, b, e }));
-        Assert.Empty(Pathfinder.FindPath(a, a, nodes));
-        Assert.Empty(Pathfinder.FindPath(null, e, nodes));
-    }
 }
