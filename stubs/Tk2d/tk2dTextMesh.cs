@@ -9,8 +9,6 @@ public class tk2dTextMesh : MonoBehaviour
     [SerializeField] protected Color _color2 = Color.white;
     [SerializeField] protected bool _useGradient = false;
     [SerializeField] protected Vector3 _scale = Vector3.one;
-    public int maxChars = 16;
-    public tk2dFont font;
 
     // 2D Toolkit requires a MeshRenderer beside it; the game hides and shows through `renderer`.
     void Awake()

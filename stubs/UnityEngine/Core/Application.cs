@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get; internal set; } = "";
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
-        public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
 

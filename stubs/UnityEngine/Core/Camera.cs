@@ -9,7 +9,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         // The first enabled camera tagged MainCamera in the scene, else the first enabled camera.
         public static Camera main

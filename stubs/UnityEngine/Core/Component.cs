@@ -1,5 +1,5 @@
 // Stand-in for Unity's Component and Behaviour (UnityEngine, Unity 4 API): the shortcuts
-// (transform, renderer, collider, camera), GetComponent..., SendMessage, and Behaviour.enabled.
+// (transform, renderer, collider, camera), GetComponent..., and Behaviour.enabled.
 using System;
 
 namespace UnityEngine
@@ -27,19 +27,9 @@ namespace UnityEngine
             set { _go.tag = value; }
         }
 
-        public bool CompareTag(string t)
-        {
-            return _go.tag == t;
-        }
-
         public T GetComponent<T>()
         {
             return _go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return _go.GetComponent(type);
         }
 
         public T[] GetComponents<T>()
@@ -55,21 +45,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>()
         {
             return _go.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return _go.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            _go.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            _go.SendMessage(methodName, value);
         }
     }
 

@@ -47,42 +47,6 @@ namespace UnityEngine
             get { return Engine.objects.Where(Engine.IsLive).ToList(); }
         }
 
-        // Sets a field (a private [SerializeField] one too) as the inspector does.
-        public static void SetField(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f == null)
-                    continue;
-                f.SetValue(target, Convert(value, f.FieldType));
-                return;
-            }
-            throw new ArgumentException("No field '" + field + "' on " + target.GetType().Name);
-        }
-
-        static object Convert(object value, Type type)
-        {
-            if (value == null || type.IsInstanceOfType(value) || !(value is IEnumerable items) || value is string)
-                return Engine.ConvertArg(value, type);
-            if (type.IsArray)
-            {
-                var list = items.Cast<object>().ToList();
-                Array array = Array.CreateInstance(type.GetElementType(), list.Count);
-                for (int i = 0; i < list.Count; i++)
-                    array.SetValue(Engine.ConvertArg(list[i], type.GetElementType()), i);
-                return array;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (object item in items)
-                    list.Add(Engine.ConvertArg(item, type.GetGenericArguments()[0]));
-                return list;
-            }
-            return value;
-        }
-
         // Input.GetKeyDown(key) reads true during the next frame.
         public static void PressKey(string key)
         {

@@ -33,19 +33,9 @@ namespace UnityEngine
 
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-
-        public bool CompareTag(string t)
-        {
-            return tag == t;
-        }
-
-        public bool activeSelf { get { return activeSelfFlag; } }
 
         public bool activeInHierarchy
         {
@@ -81,14 +71,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c))
-                    return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -102,11 +84,6 @@ namespace UnityEngine
         {
             T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)

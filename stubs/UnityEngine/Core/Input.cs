@@ -1,5 +1,5 @@
 // Stand-in for Unity's Input (UnityEngine): keys the host presses (EngineHost.PressKey) read as
-// GetKeyDown for one frame; mousePosition.
+// GetKeyDown for one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<string> pending = new HashSet<string>();
         internal static readonly HashSet<string> down = new HashSet<string>();
-
-        public static Vector3 mousePosition { get; internal set; }
 
         public static bool GetKeyDown(string name)
         {
@@ -27,7 +25,6 @@ namespace UnityEngine
         {
             down.Clear();
             pending.Clear();
-            mousePosition = Vector3.zero;
         }
     }
 }

@@ -33,11 +33,6 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static int GetInt(string key, int defaultValue)
         {
             KeyValuePair<char, string> v;
@@ -46,22 +41,12 @@ namespace UnityEngine
             return defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             KeyValuePair<char, string> v;
             if (Keys.TryGetValue(key, out v) && v.Key == 'f')
                 return float.Parse(v.Value, CultureInfo.InvariantCulture);
             return defaultValue;
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
         }
 
         public static string GetString(string key, string defaultValue)

@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; internal set; } = (float)FrameStep;
-        public static float time { get { return (float)scaledTime; } }
         public static float timeSinceLevelLoad { get { return (float)levelTime; } }
         public static float realtimeSinceStartup { get { return (float)realTime; } }
         public static int frameCount { get; internal set; }

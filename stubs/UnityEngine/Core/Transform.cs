@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform (UnityEngine): parent and children, local and world position,
-// rotation and scale, Translate/Rotate in self space, Find, child enumeration. Setting the parent
+// rotation and scale, Translate in self space, Find, child enumeration. Setting the parent
 // keeps the world position, rotation and scale.
 using System.Collections;
 using System.Collections.Generic;
@@ -66,13 +66,6 @@ namespace UnityEngine
             get { return ReferenceEquals(_parent, null) ? this : _parent.root; }
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
@@ -111,22 +104,10 @@ namespace UnityEngine
             set { _localPosition = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return _localRotation; }
-            set { _localRotation = value; }
-        }
-
         public Vector3 localScale
         {
             get { return _localScale; }
             set { _localScale = value; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return _localRotation.eulerAngles; }
-            set { _localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position
@@ -141,12 +122,6 @@ namespace UnityEngine
             set { _localRotation = ReferenceEquals(_parent, null) ? value : Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get
@@ -157,8 +132,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -188,16 +161,6 @@ namespace UnityEngine
         public void Translate(float x, float y, float z)
         {
             Translate(new Vector3(x, y, z));
-        }
-
-        public void Rotate(Vector3 eulerAngles)
-        {
-            _localRotation = _localRotation * Quaternion.Euler(eulerAngles);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle));
         }
     }
 }

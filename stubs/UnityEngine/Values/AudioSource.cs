@@ -6,7 +6,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool loop;
         public float time;
 
         public bool isPlaying { get; private set; }

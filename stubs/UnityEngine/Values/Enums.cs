@@ -10,10 +10,6 @@ namespace UnityEngine
 
     public enum DeviceType
     {
-        Unknown,
-        Handheld,
-        Console,
-        Desktop
     }
 
     public enum FilterMode
