@@ -719,12 +719,13 @@ namespace UnityEngine
         {
             Collider[] live = colliders.Where(Usable).ToArray();
             Bounds[] boxes = live.Select(c => c.bounds).ToArray();
+            bool[] bodies = live.Select(c => HasBody(c.transform)).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Length; i++)
                 for (int j = i + 1; j < live.Length; j++)
                 {
                     Transform a = live[i].transform, b = live[j].transform;
-                    if (a.IsChildOf(b) || b.IsChildOf(a) || !(HasBody(a) || HasBody(b)))
+                    if (!(bodies[i] || bodies[j]) || a.IsChildOf(b) || b.IsChildOf(a))
                         continue;
                     if (Overlap(boxes[i], boxes[j]))
                         now.Add((live[i], live[j]));
