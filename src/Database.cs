@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -258,7 +259,7 @@ public class Database : MonoBehaviour
 		}
 		else if( upgradeType == typeof(WeaponSharpnessUpgrade))
 		{
-			double critChance = Convert.ToDouble(GetTextBetween(upgradeDefinition, "CriticalChance=\"", "\"" ));
+			double critChance = Convert.ToDouble(GetTextBetween(upgradeDefinition, "CriticalChance=\"", "\"" ), CultureInfo.InvariantCulture);
 			
 			return WeaponSharpnessUpgrade.Create(
 				upgradeName, upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost, critChance);
@@ -316,7 +317,7 @@ public class Database : MonoBehaviour
 		}
 		else if( upgradeType == typeof(RingMaterialUpgrade))
 		{
-			float specialEffectPercent = Convert.ToSingle(GetTextBetween(upgradeDefinition, "SpecialEffectChance=\"", "\"" ));
+			float specialEffectPercent = Convert.ToSingle(GetTextBetween(upgradeDefinition, "SpecialEffectChance=\"", "\"" ), CultureInfo.InvariantCulture);
 			
 			return RingMaterialUpgrade.Create(
                 upgradeName, upgradeLevel, goldCost, nuggetCost, shardCost,
@@ -410,7 +411,7 @@ public class Database : MonoBehaviour
 			string enemyName = GetTextBetween(definition, "Name=\"", "\"");
 			string chance = GetTextBetween(definition, "Chance=\"", "\"");
 
-			chart.Add(enemyName, Convert.ToSingle(chance));
+			chart.Add(enemyName, Convert.ToSingle(chance, CultureInfo.InvariantCulture));
 		}
 
 		return chart;
@@ -425,13 +426,13 @@ public class Database : MonoBehaviour
 		int iLevel				= Convert.ToInt32(GetTextBetween( mobDefinition, "Level=\"", "\"" ));
 		string isRanged			= GetTextBetween( mobDefinition, "Ranged=\"", "\"" );
 		
-		float fTBA				= Convert.ToSingle(GetTextBetween( mobDefinition, "TimeBetweenAttacks=\"", "\"" ));
+		float fTBA				= Convert.ToSingle(GetTextBetween( mobDefinition, "TimeBetweenAttacks=\"", "\"" ), CultureInfo.InvariantCulture);
 		
 		int iMinDamage			= Convert.ToInt32(GetTextBetween( mobDefinition, "MinDamage=\"", "\"" ));
 		int iMaxDamage			= Convert.ToInt32(GetTextBetween( mobDefinition, "MaxDamage=\"", "\"" ));
 		
-		float physicalModifier	= Convert.ToSingle(GetTextBetween( mobDefinition, "PhysicalModifier=\"", "\"" ));
-		float magicalModifier	= Convert.ToSingle(GetTextBetween( mobDefinition, "MagicalModifier=\"", "\"" ));
+		float physicalModifier	= Convert.ToSingle(GetTextBetween( mobDefinition, "PhysicalModifier=\"", "\"" ), CultureInfo.InvariantCulture);
+		float magicalModifier	= Convert.ToSingle(GetTextBetween( mobDefinition, "MagicalModifier=\"", "\"" ), CultureInfo.InvariantCulture);
 		
 		bool bFloatingText = Convert.ToBoolean(GetTextBetween( mobDefinition, "Floating=\"", "\"" ));
 

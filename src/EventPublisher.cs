@@ -265,11 +265,18 @@ public class EventPublisher : MonoBehaviour
 
     internal void FireScoreGained(GameDirector gameDirector, EventArgs<int> eventArgs)
     {
+        if (ScoreGained != null)
+        {
+            ScoreGained(gameDirector, eventArgs);
+        }
     }
 
     internal void FireSpeedGained(GameDirector gameDirector, EventArgs<int> eventArgs)
     {
-        ScoreGained(gameDirector, eventArgs);
+        if (SpeedChanged != null)
+        {
+            SpeedChanged(gameDirector, eventArgs);
+        }
     }
 
     internal void FirePlayerAttackCommand(AttackSource source, int modifier, MatchSource mSource)

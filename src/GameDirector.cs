@@ -497,6 +497,8 @@ public class GameDirector : GameDirectorBase
 		_theEventPublisher.ResourceCollected -= _theEventPublisher_ResourceCollected;
 		_theEventPublisher.PlayerAttack -= _theEventPublisher_PlayerAttack;
 		_theEventPublisher.ProjectileHit -= _theEventPublisher_ProjectileHit;
+		_theEventPublisher.ShieldBoost -= _theEventPublisher_ShieldBoost;
+		_theEventPublisher.FoodEaten -= _theEventPublisher_FoodEaten;
 	}
 
 	public override void HandleMatches(MatchSet matches, MatchSource source = MatchSource.BoardMovement)

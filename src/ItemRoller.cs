@@ -32,6 +32,7 @@ public class ItemRoller : MonoBehaviour {
 		float finalBoost = standardFind + boost * 100;
 
 		if(UnityEngine.Random.Range (0f, 100f) <= finalBoost) {
+			currentRolls = 0;
             return playerRank.RollLoot(50, 50);
         }else {
 			currentRolls ++;

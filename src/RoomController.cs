@@ -145,8 +145,11 @@ public class RoomController : RoomControllerBase
     
     IEnumerator SpeedUp()
     {
-        SpeedModifier += (Time.deltaTime * movementSpeed);
-        yield return 0;
+        while (true)
+        {
+            SpeedModifier += (Time.deltaTime * movementSpeed);
+            yield return 0;
+        }
     }
     
 

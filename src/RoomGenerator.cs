@@ -127,7 +127,6 @@ public class RoomGenerator : RoomGeneratorBase
             InactiveRoomMob anMobaroo = rankMobs[Random.Range(0, rankMobs.Count)];
 
             aMob.Initialise(anMobaroo);
-            totalMobsRolled++;
         }
 
         return anRC;
@@ -155,6 +154,7 @@ public class RoomGenerator : RoomGeneratorBase
             }
             else
             {
+                timeMobPreferred++;
                 mobBias++;
                 unlockableBias = 0;
 
@@ -175,7 +175,7 @@ public class RoomGenerator : RoomGeneratorBase
             }
             else
             {
-                timeMobPreferred = 0;
+                timeChestPrefered++;
                 prefabs = new List<RoomComponent>() { roomChestPrefab };
                 unlockableBias += 3;
                 mobBias = 0;

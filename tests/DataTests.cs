@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -31,9 +32,14 @@ public class DataTests
         string save = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
         File.WriteAllText(save, "s\tOwnedPerks\tNinja|Mage\ns\tRanksUnlocked\t2|3\ns\tObjectivesStatus\t1|4\n");
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", save);
-        Boot.Again();
-        EngineHost.RunFor(1f);
+        // On a device whose locale writes decimals with a comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Boot.Again(); EngineHost.RunFor(1f); }
+        finally { CultureInfo.CurrentCulture = culture; }
         Database db = Db;
+        InactiveRoomMob skeleton = db._allRoomMobs.First(m => m.MobName == "Skeleton");
+        Assert.Equal(new[] { 6f, .8f, 1.2f }, new[] { skeleton.TimeBetweenAttacks, skeleton.PhysicalModifier, skeleton.MagicalModifier });
 
         Assert.All(FilterNames("p"), name => Assert.NotNull(db.GetPerk(name)));
         Assert.Equal(9, FilterNames("po").Count);

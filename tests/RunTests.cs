@@ -131,9 +131,12 @@ public class RunTests
 
         int exp = player.Experience;
         int score = Boot.Find<ScoreTracker>().mobKillScore;
+        ItemRoller roller = Boot.Find<ItemRoller>();
+        roller.currentRolls = roller.maxRollsBeforeFind; // a find is sure, and starts the count again
         mob.currentHealth = 1;
         MatchBottomRow("SSKWS");
         Assert.True(mob.Handled);
+        Assert.Equal(0, roller.currentRolls);
         Assert.True(player.Experience > exp);
         Assert.True(Boot.Find<ScoreTracker>().mobKillScore > score);
         Assert.Equal(mob._baseMob.DeadSprite, mob.mobSprite.CurrentSprite.name);
@@ -245,6 +248,7 @@ public class RunTests
         director._scoreTracker.AddOtherScore(5000);
         EngineHost.RunFor(4f);
         Assert.True(director.levelComplete);
+        Assert.True(Boot.Find<RoomController>().SpeedModifier > 10f); // the scroll sped up until the popup
         LevelCompleteNotification end = Boot.Find<LevelCompleteNotification>();
         Assert.NotNull(end);
         int score = director._scoreTracker.CurrentScore;
@@ -355,6 +359,19 @@ public class RunTests
         Assert.Equal(3, generator.unlockableBias);
         Assert.Equal(0, generator.mobBias);
         Assert.All(room.GetComponentsInChildren<RoomComponent>(), c => Assert.Same(room.transform, c.transform.parent));
+
+        // Five of the kind preferred in a row, then one of the other anyway.
+        foreach (int bias in new[] { 0, fight + 1 })
+        {
+            spawned.Clear();
+            for (int i = 0; i < 6; i++)
+            {
+                generator.mobBias = bias;
+                generator.unlockableBias = 0;
+                generator.JustInTimeSpawn(room.transform.position, room);
+            }
+            Assert.Equal(bias == 0 ? "mob mob mob mob mob chest" : "chest chest chest chest chest mob", string.Join(" ", spawned));
+        }
     }
 
     [Fact]

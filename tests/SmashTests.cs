@@ -72,7 +72,7 @@ public class SmashTests
     {
         Boot.Fresh("Smash");
         var spawned = new List<KeyValuePair<SmashComponent, List<BlockType>>>();
-        Script("seed 1", "wait 0.1");
+        Script("seed 8", "wait 0.1"); // its board can make one match only, of rings
         Boot.Find<EventPublisher>().RoomComponentSpawned += (s, e) => spawned.Add(new KeyValuePair<SmashComponent, List<BlockType>>(
             (SmashComponent)e.TheValue, Boot.Find<MatchHelper>().GetPotentialMatches().Select(p => p.activeObject.breaky.BlockType).ToList()));
         Transform rooms = GameObject.Find("Rooms").transform;
