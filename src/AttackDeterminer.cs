@@ -64,7 +64,7 @@ public class AttackDeterminer : MonoBehaviour
 
             if (_currentPosition < _minValue)
             {
-                _currentPosition = Mathf.Abs(_currentPosition);
+                _currentPosition = _minValue + (_minValue - _currentPosition);
                 _increasing = true;
             }
 

@@ -183,12 +183,17 @@ public class BattlefieldFilter : MonoBehaviour
 
         if (SerialisationHelper.IsPotionActive(poHeros))
         {
-            originalAmount = Convert.ToInt32(originalAmount * 1.15f);
+            originalAmount = Convert.ToInt32(originalAmount * 1.25f);
         }
 
         if (SerialisationHelper.IsPotionActive(poHoldfast))
         {
-            originalAmount = Convert.ToInt32(originalAmount * 1.15f);
+            originalAmount = Convert.ToInt32(originalAmount * 1.25f);
+        }
+
+        if (_theDatabase.GetPerk(pHighRoller).Aquired)
+        {
+            originalAmount = Convert.ToInt32(originalAmount * 1.1f);
         }
         return originalAmount;
     }

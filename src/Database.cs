@@ -789,6 +789,7 @@ public class Database : MonoBehaviour
 				if( item == null )
 				{
 					Debug.LogError("Could not create item with name " + mobDefinition);
+					continue;
 				}
 				items[item] = dropChance;
 			}

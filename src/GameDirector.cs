@@ -254,9 +254,9 @@ public class GameDirector : GameDirectorBase
 
 			if (TimeInStage > 60f) {
 				if (_currentLevelRank.RankIndex == 1) {
-					return;
+					// the tutorial rank keeps its first stage
 				}
-				if (currentStageInRank == StageInRank.FirstStage) {
+				else if (currentStageInRank == StageInRank.FirstStage) {
 					currentStageInRank = StageInRank.SecondStage;
 					this._theRoomController.DoSecondStage();
 					TimeInStage = 0f;
@@ -413,7 +413,7 @@ public class GameDirector : GameDirectorBase
 				int passThroughDamage = Convert.ToInt32(amount) - currentShieldValue;
 				int shieldVal = currentShieldValue;
 				currentShieldValue = 0;
-				_shieldCounter.UpdateValue(currentShieldValue, _thePlayer.Shield.GetMaxShields(null));
+				_shieldCounter.UpdateValue(currentShieldValue, _thePlayer.Shield.GetMaxShields(filter));
 				amount = passThroughDamage;
 				_theEventPublisher.FireAttackResult(false, passThroughDamage, AttackSpecialEffect.None, shieldVal, theMob);
 				_colorChrome.DoDamage();
@@ -427,7 +427,6 @@ public class GameDirector : GameDirectorBase
 		}
 
 		Jukebox.Get().PlayAttack(AttackSource.Sword);
-		_colorChrome.DoDamage();
 
 		RoomMob engaged = _theInteractionController.currentlyEngagedComponent as RoomMob;
 		if (engaged != null) {
@@ -468,7 +467,7 @@ public class GameDirector : GameDirectorBase
 		if (currentShieldValue != 0) {
 			if (currentShieldValue >= Convert.ToInt32(amount)) {
 				currentShieldValue -= Convert.ToInt32(amount);
-				_shieldCounter.UpdateValue(currentShieldValue, _thePlayer.Shield.GetMaxShields(null));
+				_shieldCounter.UpdateValue(currentShieldValue, _thePlayer.Shield.GetMaxShields(filter));
 				_theEventPublisher.FireAttackResult(false, 0, AttackSpecialEffect.None, Convert.ToInt32(amount), e.TheValue);
 				amount = 0;
 			}
@@ -476,7 +475,7 @@ public class GameDirector : GameDirectorBase
 				int passThroughDamage = Convert.ToInt32(amount) - currentShieldValue;
 				int shieldVal = currentShieldValue;
 				currentShieldValue = 0;
-				_shieldCounter.UpdateValue(currentShieldValue, _thePlayer.Shield.GetMaxShields(null));
+				_shieldCounter.UpdateValue(currentShieldValue, _thePlayer.Shield.GetMaxShields(filter));
 				amount = passThroughDamage;
 				_theEventPublisher.FireAttackResult(false, passThroughDamage, AttackSpecialEffect.None, shieldVal, e.TheValue);
 				DoBadFlash();

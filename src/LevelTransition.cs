@@ -38,7 +38,6 @@ public class LevelTransition : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		DoTransition();
 	}
 	
 	

@@ -39,9 +39,9 @@ public class TextParser  {
 
 		int indexOfSuffixString = sourceString.IndexOf(suffix, indexOfWordStart);
 
-		afterCharacter = indexOfSuffixString;
+		afterCharacter = indexOfSuffixString + suffix.Length;
 
-		if(afterCharacter==-1)
+		if(indexOfSuffixString==-1)
 		{
 			Debug.Log("No matching end tag this time! whut!??");
 			return null;

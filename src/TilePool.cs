@@ -34,7 +34,6 @@ public class TilePool : MonoBehaviour {
         if (poolObjects.Count == 0) {
             Debug.LogWarning("Pool Dry, creating new");
             CreateNewObject();
-            return poolObjects.Dequeue();
         }
 
         var go = poolObjects.Dequeue();

@@ -33,7 +33,7 @@ public class Weapon : ScriptableObject {
 	public List<DamageRoll> RollDamage() {
 		List<DamageRoll> rolledModifiers = new List<DamageRoll>();
 
-		rolledModifiers.Add(DamageRoll.Create(UnityEngine.Random.Range(GetMinDamage(), GetMaxDamage()), DamageType.Physical));
+		rolledModifiers.Add(DamageRoll.Create(UnityEngine.Random.Range(GetMinDamage(), GetMaxDamage() + 1), DamageType.Physical));
 
 		return rolledModifiers;
 	}
