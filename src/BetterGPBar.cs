@@ -19,7 +19,7 @@ public class BetterGPBar : MonoBehaviour
     public void SetBarProgress(float min, float max, float current)
     {
         float barTotal = max - min;
-        float currentAmount = current / barTotal;
+        float currentAmount = (current - min) / barTotal;
 
         float barWidth = currentAmount * this.barWidth;
 

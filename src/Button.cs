@@ -8,7 +8,7 @@ public class Button : MonoBehaviour, IClickable
     {
         if (myHandler == null)
         {
-            myHandler = (IGUIHandler)FindObjectOfType(typeof(IGUIHandler));
+            myHandler = this.GetObjectOfType<IGUIHandler>();
         } 
     }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public static class ExtensionMethods
@@ -5,7 +6,7 @@ public static class ExtensionMethods
     // Finds the scene's object of type T (a component type or an interface one implements).
     public static T GetObjectOfType<T>(this MonoBehaviour caller) where T : class
     {
-        return Object.FindObjectOfType(typeof(T)) as T;
+        return Object.FindObjectsOfType(typeof(Component)).OfType<T>().FirstOrDefault();
     }
 
     // The same position on another depth layer.

@@ -10,6 +10,9 @@ public class FingerNotifier : MonoBehaviour
     public float bobHeight = 3f;
     public float bobsPerSecond = 1.5f;
 
+    private Vector3 home;
+    private bool showing;
+
     void Start()
     {
         SetAlpha(0f);
@@ -18,6 +21,8 @@ public class FingerNotifier : MonoBehaviour
     public void Go()
     {
         StopAllCoroutines();
+        if (showing)
+            transform.position = home;
         StartCoroutine(Show());
     }
 
@@ -35,7 +40,8 @@ public class FingerNotifier : MonoBehaviour
 
     IEnumerator Show()
     {
-        Vector3 home = transform.position;
+        home = transform.position;
+        showing = true;
         float startAlpha = GetComponentInChildren<tk2dBaseSprite>().color.a;
         float shown = 0f;
         while (shown < showTime)
@@ -48,6 +54,7 @@ public class FingerNotifier : MonoBehaviour
             yield return null;
         }
         transform.position = home;
+        showing = false;
         SetAlpha(0f);
     }
 

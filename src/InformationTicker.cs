@@ -145,7 +145,7 @@ public class InformationTicker : MonoBehaviour
         fadeTime += Time.deltaTime;
         if (fadeTime > timeToStay)
         {
-            var fadeDiff = Mathf.Max(0f, fadeTime - 1f);
+            var fadeDiff = Mathf.Max(0f, (fadeTime - timeToStay) / timeToFade);
 
             float alpha = Mathf.Lerp(1, 0f, fadeDiff);
             if (alpha != informationMesh.color.a)

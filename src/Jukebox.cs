@@ -64,6 +64,7 @@ public class Jukebox : MonoBehaviour {
     }
 
     public void SetSoundVolume(int soundVolume) {
+        tileSource.volume = soundVolume / 100f;
         oneshotSource.volume = soundVolume / 100f;
         matchSource.volume = soundVolume / 100f;
         objectiveSource.volume = soundVolume / 100f;

@@ -89,7 +89,7 @@ public class ShakeController : MonoBehaviour
     IEnumerator DoStickyFriction(int request, float stickScale, float stickTime, float toFrictionTime, float frictionScale, float frictionTime,
                                  float toNormalTime, float normalTime, float catchUpScale, float catchUpTime, float toEndTime)
     {
-        if (Time.timeScale == 0)
+        if (Time.timeScale == 0 && frictionTimeScale != 0)
         {
             yield break;
         }

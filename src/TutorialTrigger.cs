@@ -25,6 +25,7 @@ public class TutorialTrigger : MonoBehaviour
         if(!Locator.Portrait)
         {
             startPosition += Vector3.up*10f;
+            targetPosition += Vector3.up*10f;
         }
         tutorialObject.transform.position = startPosition;
         tutorialDismiss.OnTap += tutorialDismiss_OnTap;
@@ -52,10 +53,6 @@ public class TutorialTrigger : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (!Locator.Portrait)
-        {
-            targetPosition += Vector3.up * 10f;
-        }
         if (other.name == "TightCharacterCollider")
         {
             started = true;

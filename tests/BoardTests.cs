@@ -137,6 +137,14 @@ public class BoardTests
         for (int x = 0; x < 5; x++)
             for (int y = 0; y < 6; y++)
                 Assert.Equal(new[] { x, y }, new[] { grid._gridArray[x, y].CurrentX, grid._gridArray[x, y].CurrentY });
+
+        // A hit-stop asked for in the stick of one that stops time outright takes over, and time comes back.
+        ShakeController shake = ObjectBroker.Get().ShakeController;
+        shake.RequestStickyFriction(0f, 0.15f, 0.15f, 0.2f, 0.1f, 0.1f, 0.1f, 1.6f, 0.15f, 0.02f);
+        EngineHost.Step();
+        shake.RequestStickyFriction(0f, 0.15f, 0.15f, 0.2f, 0.1f, 0.1f, 0.1f, 1.6f, 0.15f, 0.02f);
+        EngineHost.RunFor(2f);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

@@ -298,8 +298,8 @@ public class RunTests
         Assert.Equal(0f, Time.timeScale);
         TutorialTrigger trigger = Boot.Find<TutorialTrigger>();
         EngineHost.RunFor(1f);
-        // Only the character's two colliders (it carries the Rigidbody) raise the pop-up.
-        Assert.Equal(46f, trigger.tutorialObject.transform.position.y, 1);
+        // Only the character's two colliders (it carries the Rigidbody) raise the pop-up, to its one spot.
+        Assert.Equal(36f, trigger.tutorialObject.transform.position.y, 1);
         Script("tap " + Screen(trigger.tutorialDismiss), "wait 1");
         Assert.Equal(1f, Time.timeScale);
     }

@@ -106,11 +106,15 @@ public class TownTests
 
         Script("tap 166 691", "wait 0.2");
         Assert.Equal("Repair the Blacksmith?", Boot.Find<UpgradeConfirmationGui>()._upgradeTextMesh.text);
+        Boot.Find<UpgradeConfirmationGui>().cameraFadePrefab.fadeInTime = 0.1f;
         Script("tap 397 269", "wait 0.2");
         Assert.Equal(200, player.Gold);
         Assert.StartsWith("Gold=200;", SerialisationHelper.GetPlayerString());
         Assert.NotNull(Boot.Find<CameraFade>());
         Assert.Equal(0, SerialisationHelper.GetBuildingLevel("Blacksmith"));
+        // Black from the fade-out's end (0.5s) until the fade-in starts after fullBlackDelay (0.2s).
+        Script("wait 0.4");
+        Assert.Equal(1f, Boot.Find<CameraFade>().planeSprite.color.a);
 
         Script("wait 1");
         Assert.Equal(1, SerialisationHelper.GetBuildingLevel("Blacksmith"));

@@ -24,6 +24,10 @@ public class WorldMapTests
 
         Script("drag 378 437 500 437");
         Assert.Equal(25f, map.position.x, 3);
+
+        // Panned right until the screen's left edge is bare: a drag begun there pans nothing.
+        Script("drag 100 300 868 300", "drag 100 300 200 300");
+        Assert.Equal(225f, map.position.x, 3);
     }
 
     [Fact]
