@@ -24,7 +24,7 @@ public class ScriptRunner
             {
                 continue;
             }
-            Do(words[0], words.Skip(1).Select(w => w).ToArray());
+            Do(words[0], words.Skip(1).ToArray());
         }
     }
 

@@ -552,7 +552,7 @@ public class BattlefieldFilter : MonoBehaviour
     {
         if (SerialisationHelper.IsPotionActive(poInvulnerability))
         {
-            p = Convert.ToInt32(p * 2);
+            p = p * 2;
         }
 
         return p;
@@ -562,7 +562,7 @@ public class BattlefieldFilter : MonoBehaviour
     {
         if (SerialisationHelper.IsPotionActive(poInvulnerability))
         {
-            p = Convert.ToInt32(p * 2);
+            p = p * 2;
         }
         return p;
     }

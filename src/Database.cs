@@ -441,8 +441,8 @@ public class Database : MonoBehaviour
 		int iExpReward = System.Convert.ToInt32(GetTextBetween( mobDefinition, "ExpReward=\"", "\"" ));
 
 		InactiveRoomMob newMob = InactiveRoomMob.Create(mobName, 
-            System.Convert.ToInt32(iLevel),
-            mobSpriteName, mobDeadName, System.Convert.ToBoolean(isRanged), System.Convert.ToInt32(iHitPoints), 
+            iLevel,
+            mobSpriteName, mobDeadName, System.Convert.ToBoolean(isRanged), iHitPoints, 
 			fTBA, iMinDamage, iMaxDamage, physicalModifier, magicalModifier, bFloatingText, iExpReward, bIsBoss);
 		
 		return newMob;

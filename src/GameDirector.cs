@@ -284,7 +284,7 @@ public class GameDirector : GameDirectorBase
 	private void DoLevelComplete()
 	{
 		this._colorChrome.LevelComplete();
-		ExtensionMethods.GetObjectOfType<LevelStatTracker>(this).NotifyLevelEnd();
+		this.GetObjectOfType<LevelStatTracker>().NotifyLevelEnd();
 		levelComplete = true;
 		var corridorFlash = (CorridorFlash)Instantiate(this._corridorFlashPrefab);
 		corridorFlash.transform.position = Locator.CorridorFlashPosition();

@@ -6,7 +6,7 @@ public class JustInTimeSpawner : MonoBehaviour {
     public Room RoomParent;
 
     private void Start() {
-        generator = ExtensionMethods.GetObjectOfType<RoomGeneratorBase>(this);
+        generator = this.GetObjectOfType<RoomGeneratorBase>();
     }
     private void Update() {
         if(!spawned) {

@@ -25,20 +25,20 @@ public class Level: ScriptableObject
 			newMobList = new Dictionary<InactiveGridObject, float>();
 			
 			// Add the main weapons.
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Sword), 0.187f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Ring), 0.187f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Sword), 0.187f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Ring), 0.187f);
 			
 			// Add the tools.
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Key), 0.08f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Item), 0.08f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Boots), 0.08f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Key), 0.08f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Item), 0.08f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Boots), 0.08f);
 
 			// Add the pickaxes
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Stone), 0.08f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Wood), 0.08f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Stone), 0.08f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Wood), 0.08f);
 
 			// Add the 'None'
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Wild), 0.0001f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Wild), 0.0001f);
 
 			return Level.Create(newMobList, LevelType.StandardQuesting, objectives, startRank);
 		}
@@ -48,20 +48,20 @@ public class Level: ScriptableObject
 			newMobList = new Dictionary<InactiveGridObject, float>();
 			
 			// Add the main weapons.
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Sword), 0.187f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Ring), 0.187f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Sword), 0.187f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Ring), 0.187f);
 			
 			// Add the tools.
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Key), 0.187f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Item), 0.122f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Boots), 0.102f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Key), 0.187f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Item), 0.122f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Boots), 0.102f);
 			
 			// Add the pickaxes
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Stone), 0.112f);
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Wood), 0.112f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Stone), 0.112f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Wood), 0.112f);
 
 			// Add the 'None'
-			newMobList.Add((InactiveGridObject)tileGenerator.GetByBreakyType(BlockType.Wild), 0.052f);
+			newMobList.Add(tileGenerator.GetByBreakyType(BlockType.Wild), 0.052f);
 
 			return Level.Create(newMobList, LevelType.StandardQuesting, objectives, startRank);
 		}

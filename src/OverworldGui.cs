@@ -133,11 +133,11 @@ public class OverworldGui : MonoBehaviour
         offers.Clear();
         if (building == OverworldActioner.Trainer)
         {
-            offers.AddRange(theDatabase.AllPerks.Where(p => !p.Aquired && p.LevelRequired <= level).Cast<ScriptableObject>());
+            offers.AddRange(theDatabase.AllPerks.Where(p => !p.Aquired && p.LevelRequired <= level));
         }
         if (building == OverworldActioner.Puzzled && level > 0)
         {
-            offers.AddRange(theDatabase.AllPotions.Where(p => p.RankRequired == null || p.RankRequired.Attained).Cast<ScriptableObject>());
+            offers.AddRange(theDatabase.AllPotions.Where(p => p.RankRequired == null || p.RankRequired.Attained));
         }
 
         for (int i = 0; i < offerRows.Length; i++)

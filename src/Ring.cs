@@ -24,7 +24,7 @@ public class Ring : ScriptableObject {
     }
 
     internal float GetSkillEffectBonus() {
-        return Convert.ToSingle(_ringMaterial.chanceToSpecial * ((100 + _ringSetting.bonusPercent) / 100f));
+        return _ringMaterial.chanceToSpecial * ((100 + _ringSetting.bonusPercent) / 100f);
     }
 
     public int GetMinDamage() {
