@@ -33,14 +33,12 @@ public class BehindShot : MonoBehaviour
         int height = Convert.ToInt32(top - bottom);
         
 
-        float betterTop = bottom;
-
         int cappedW = Mathf.Min(Helpers.GetScreenWidth(), width);
         int cappedY = Mathf.Min(Helpers.GetScreenHeight(), height);
 
         Debug.Log("Capturing left " + left + " and right " + right );
         Debug.Log("Screen width is " + width + " height is " + height);
-        Rect captureRect = new Rect(left, betterTop, cappedW, cappedY);
+        Rect captureRect = new Rect(left, bottom, cappedW, cappedY);
         Texture2D tex = new Texture2D(cappedW, cappedY, TextureFormat.RGB24, false, false);
         Debug.Log(captureRect.ToString());
 

@@ -46,7 +46,7 @@ public class Initialiser : MonoBehaviour
         if (ls == null)
         {
             GameObject obj = new GameObject();
-            LifetimeStats theStats = obj.AddComponent<LifetimeStats>();
+            obj.AddComponent<LifetimeStats>();
             obj.name = "____DEBUG LIFETIME STATS___";
             DontDestroyOnLoad(obj);
         }

@@ -125,7 +125,7 @@ public class InventoryController : MonoBehaviour
 		bool worked = _effectProcessor.ProcessEffects(item.BaseItem.effects, item.gameObject);
 		if(!worked)
 		{
-			var invalid = Instantiate(invalidPrefab, slot.transform.position.OnLayer(LayerHelp.BoardNotificationLayer), Quaternion.identity) as InvalidNotifier;
+			Instantiate(invalidPrefab, slot.transform.position.OnLayer(LayerHelp.BoardNotificationLayer), Quaternion.identity);
 		}
 		slot.ContainedItem = null;
 	}

@@ -88,14 +88,13 @@ public class Level: ScriptableObject
 	
 	private void GenerateRollChart()
 	{
-		Dictionary<float, InactiveGridObject> dictionary = new Dictionary<float, InactiveGridObject>();
-		float num = 0f;
-		foreach (KeyValuePair<InactiveGridObject, float> keyValuePair in this._breakyDistribution)
+		Dictionary<float, InactiveGridObject> rollChart = new Dictionary<float, InactiveGridObject>();
+		float cumulativeChance = 0f;
+		foreach (KeyValuePair<InactiveGridObject, float> breakyChance in this._breakyDistribution)
 		{
-			float key = num + keyValuePair.Value;
-			dictionary.Add(key, keyValuePair.Key);
-			num = key;
+			cumulativeChance += breakyChance.Value;
+			rollChart.Add(cumulativeChance, breakyChance.Key);
 		}
-		this._rollChart = dictionary;
+		this._rollChart = rollChart;
 	}
 }

@@ -24,10 +24,8 @@ public class Shield : ScriptableObject {
 
     internal int GetMaxShields(BattlefieldFilter filter = null) {
         if(filter != null) {
-            int test = filter.MaxShields(Convert.ToInt32(_shieldSize.maxShields * ((100 + _shieldMaterial.bonusPercent) / 100f)));
             return filter.MaxShields(Convert.ToInt32(_shieldSize.maxShields * ((100 + _shieldMaterial.bonusPercent) / 100f)));
         }
-        int test2 = Convert.ToInt32(_shieldSize.maxShields * ((100 + _shieldMaterial.bonusPercent) / 100f));
         return Convert.ToInt32(_shieldSize.maxShields * ((100 + _shieldMaterial.bonusPercent) / 100f));
     }
 
