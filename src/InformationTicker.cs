@@ -71,7 +71,7 @@ public class InformationTicker : MonoBehaviour
 
         if (e.specialEffect == AttackSpecialEffect.Freeze)
         {
-            theColour = new Color(timeToFade, timeToFade, 1f);
+            theColour = new Color(.4f, .4f, 1f);
         }
         if (e.specialEffect == AttackSpecialEffect.CriticalHit)
         {
