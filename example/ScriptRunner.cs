@@ -93,17 +93,17 @@ public class ScriptRunner
     void Dump()
     {
         output.WriteLine("-- " + Application.loadedLevelName + " at " + Time.timeSinceLevelLoad.ToString("0.00", CultureInfo.InvariantCulture) + "s");
-        foreach (GameObject obj in EngineHost.SceneObjects)
+        foreach (GameObject sceneObject in EngineHost.SceneObjects)
         {
-            var text = obj.GetComponent<tk2dTextMesh>();
-            var sprite = obj.GetComponent<tk2dBaseSprite>();
+            var text = sceneObject.GetComponent<tk2dTextMesh>();
+            var sprite = sceneObject.GetComponent<tk2dBaseSprite>();
             if (!text && !sprite)
             {
                 continue;
             }
-            Vector3 at = Camera.main ? Camera.main.WorldToScreenPoint(obj.transform.position) : obj.transform.position;
+            Vector3 at = Camera.main ? Camera.main.WorldToScreenPoint(sceneObject.transform.position) : sceneObject.transform.position;
             string shows = text ? "\"" + text.text + "\"" : sprite.CurrentSprite.name;
-            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0},{2:0}) {3}", obj.name, at.x, at.y, shows));
+            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0},{2:0}) {3}", sceneObject.name, at.x, at.y, shows));
         }
     }
 }

@@ -448,14 +448,14 @@ public class BattlefieldFilter : MonoBehaviour
         return 0;
     }
 
-    internal int ShieldUpgradeCost(int p)
+    internal int ShieldUpgradeCost(int originalAmount)
     {
         if (_theDatabase.GetPerk(pShieldsmith).Aquired)
         {
-            return Convert.ToInt32(p * 0.95f);
+            return Convert.ToInt32(originalAmount * 0.95f);
         }
 
-        return p;
+        return originalAmount;
     }
 
     internal int StartShieldModifier(int max)
@@ -487,33 +487,33 @@ public class BattlefieldFilter : MonoBehaviour
         return SerialisationHelper.IsPotionActive(poPhilanthropic);
     }
 
-    internal int MobHealth(int p)
+    internal int MobHealth(int originalAmount)
     {
         if (SerialisationHelper.IsPotionActive(poHeros))
         {
-            p = Convert.ToInt32(p * 1.5f);
+            originalAmount = Convert.ToInt32(originalAmount * 1.5f);
         }
 
         if (paradigmMod != 1f)
-            p = Convert.ToInt32(p * paradigmMod);
+            originalAmount = Convert.ToInt32(originalAmount * paradigmMod);
 
-        return p;
+        return originalAmount;
     }
 
-    internal int MobDamage(int p)
+    internal int MobDamage(int originalAmount)
     {
         if (SerialisationHelper.IsPotionActive(poHoldfast))
         {
-            p = Convert.ToInt32(p * 1.3f);
+            originalAmount = Convert.ToInt32(originalAmount * 1.3f);
         }
 
         if (paradigmMod != 1f)
-            p = Convert.ToInt32(p * paradigmMod);
+            originalAmount = Convert.ToInt32(originalAmount * paradigmMod);
 
-        return p;
+        return originalAmount;
     }
 
-    internal int ProjectileDamage(int p)
+    internal int ProjectileDamage(int originalAmount)
     {
         if (SerialisationHelper.IsPotionActive(poBottledWind))
         {
@@ -522,60 +522,60 @@ public class BattlefieldFilter : MonoBehaviour
 
         if (paradigmMod != 1f)
         {
-            return Convert.ToInt32(p*paradigmMod);
+            return Convert.ToInt32(originalAmount*paradigmMod);
         }
 
-        return p;
+        return originalAmount;
     }
 
-    internal int NonProjectileDamage(int p)
+    internal int NonProjectileDamage(int originalAmount)
     {
         if (SerialisationHelper.IsPotionActive(poBottledWind))
         {
-            p = Convert.ToInt32(p * 1.3f);
+            originalAmount = Convert.ToInt32(originalAmount * 1.3f);
         }
 
-        return p;
+        return originalAmount;
     }
 
-    internal int WeaponDamage(int p)
+    internal int WeaponDamage(int originalAmount)
     {
         if (SerialisationHelper.IsPotionActive(poGamblers))
         {
-            p = Convert.ToInt32(p * 0.75f);
+            originalAmount = Convert.ToInt32(originalAmount * 0.75f);
         }
 
-        return p;
+        return originalAmount;
     }
 
-    internal int ShieldsPerMatch(int p)
+    internal int ShieldsPerMatch(int originalAmount)
     {
         if (SerialisationHelper.IsPotionActive(poInvulnerability))
         {
-            p = p * 2;
+            originalAmount = originalAmount * 2;
         }
 
-        return p;
+        return originalAmount;
     }
 
-    internal int MaxShields(int p)
+    internal int MaxShields(int originalAmount)
     {
         if (SerialisationHelper.IsPotionActive(poInvulnerability))
         {
-            p = p * 2;
+            originalAmount = originalAmount * 2;
         }
-        return p;
+        return originalAmount;
     }
 
-    internal int ItemDamage(int p)
+    internal int ItemDamage(int originalAmount)
     {
         if (_theDatabase.GetPerk(pTinker).Aquired)
         {
-            p = Convert.ToInt32(p * 1.25f);
+            originalAmount = Convert.ToInt32(originalAmount * 1.25f);
         }
 
 
-        return p;
+        return originalAmount;
     }
 
     internal float BossDamageModifier()

@@ -33,13 +33,13 @@ public class BehindShot : MonoBehaviour
         int height = Convert.ToInt32(top - bottom);
         
 
-        int cappedW = Mathf.Min(Helpers.GetScreenWidth(), width);
-        int cappedY = Mathf.Min(Helpers.GetScreenHeight(), height);
+        int cappedWidth = Mathf.Min(Helpers.GetScreenWidth(), width);
+        int cappedHeight = Mathf.Min(Helpers.GetScreenHeight(), height);
 
         Debug.Log("Capturing left " + left + " and right " + right );
         Debug.Log("Screen width is " + width + " height is " + height);
-        Rect captureRect = new Rect(left, bottom, cappedW, cappedY);
-        Texture2D tex = new Texture2D(cappedW, cappedY, TextureFormat.RGB24, false, false);
+        Rect captureRect = new Rect(left, bottom, cappedWidth, cappedHeight);
+        Texture2D tex = new Texture2D(cappedWidth, cappedHeight, TextureFormat.RGB24, false, false);
         Debug.Log(captureRect.ToString());
 
         tex.ReadPixels(captureRect, 0, 0);

@@ -12,7 +12,7 @@ public class BoardLoader : MonoBehaviour
     {
         _gridToManipulate.LoadForLevel(_currentLevel);
         
-        int maxAttempts = 0;
+        int failedAttempts = 0;
         for (int i = 0; i < _gridToManipulate.XSize; i++)
         {
             for (int j = 0; j < _gridToManipulate.YSize; j++)
@@ -21,8 +21,8 @@ public class BoardLoader : MonoBehaviour
                 if (newTile.breaky.BlockType == BlockType.Wild)
                 {
                     ObjectBroker.Get().TilePool.ReturnToPool(newTile.breaky);
-                    maxAttempts++;
-                    if (maxAttempts > 800)
+                    failedAttempts++;
+                    if (failedAttempts > 800)
                     {
                         Debug.Log("Couldnt Creater a board with no matches. something has gone wrong");
                         Debug.Break();
@@ -35,8 +35,8 @@ public class BoardLoader : MonoBehaviour
                 if (_gridToManipulate.WouldCreateMatch(newTile, i, j))
                 {
                     ObjectBroker.Get().TilePool.ReturnToPool(newTile.breaky);
-                    maxAttempts++;
-                    if (maxAttempts > 800)
+                    failedAttempts++;
+                    if (failedAttempts > 800)
                     {
                         Debug.Log("Couldnt Creater a board with no matches. something has gone wrong");
                         Debug.Break();

@@ -102,22 +102,22 @@ public class BoardNotification : MonoBehaviour
             return;
         }
         current = 0;
-        Color c = _text.color;
-        Color d = _text.color2;
-        Color e = _rewardText.color;
-        Color f = _rewardText.color2;
+        Color textColor = _text.color;
+        Color textColor2 = _text.color2;
+        Color rewardColor = _rewardText.color;
+        Color rewardColor2 = _rewardText.color2;
 
-        c.a = newFade;
-        d.a = newFade;
-        e.a = newFade;
-        f.a = newFade;
+        textColor.a = newFade;
+        textColor2.a = newFade;
+        rewardColor.a = newFade;
+        rewardColor2.a = newFade;
 
-        _text.color = c;
-        _text.color2 = d;
+        _text.color = textColor;
+        _text.color2 = textColor2;
         _text.Commit();
 
-        _rewardText.color = e;
-        _rewardText.color2 = f;
+        _rewardText.color = rewardColor;
+        _rewardText.color2 = rewardColor2;
         _rewardText.Commit();
     }
 
@@ -158,7 +158,7 @@ public class BoardNotification : MonoBehaviour
         _rewardText.gameObject.SetActiveRecursively(false);
     }
 
-    internal void InitialiseForLongMatch(int p, List<GridObject> targets, string newText = "Great!")
+    internal void InitialiseForLongMatch(int matchLength, List<GridObject> targets, string newText = "Great!")
     {
         _text.SetText(newText);
 

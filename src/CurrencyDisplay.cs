@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class CurrencyDisplay : MonoBehaviour
 {
-    // One text mesh and icon per currency, in SetValues' order: gold, wood, stone, fourth, fifth.
+    // One text mesh and icon per currency, in SetValues' order: gold, wood, stone, experience, fifth.
     public tk2dTextMesh[] amountMeshes;
     public tk2dSprite[] amountIcons;
 
-    public void SetValues(int gold, int wood, int stone, int fourth, int fifth)
+    public void SetValues(int gold, int wood, int stone, int experience, int fifth)
     {
-        int[] values = { gold, wood, stone, fourth, fifth };
+        int[] values = { gold, wood, stone, experience, fifth };
         for (int i = 0; i < amountMeshes.Length && i < values.Length; i++)
         {
             bool shown = values[i] != 0;

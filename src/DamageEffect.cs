@@ -6,10 +6,10 @@ public class DamageEffect : ItemEffect {
     public int MinDamage;
     public int MaxDamage;
     public static DamageEffect Create(AttackSource attackType, int minDamage, int maxDamage) {
-        DamageEffect dameEffefect = ScriptableObject.CreateInstance<DamageEffect>();
-        dameEffefect.AttackType = attackType;
-        dameEffefect.MinDamage = minDamage;
-        dameEffefect.MaxDamage = maxDamage;
-        return dameEffefect;
+        DamageEffect damageEffect = ScriptableObject.CreateInstance<DamageEffect>();
+        damageEffect.AttackType = attackType;
+        damageEffect.MinDamage = minDamage;
+        damageEffect.MaxDamage = maxDamage;
+        return damageEffect;
     }
 }

@@ -504,9 +504,9 @@ public class Database : MonoBehaviour
 	{
 		string definition = string.Empty;
 
-		string perks = GetTextBetween( sourceFile.text, "<Potions>", "</Potions>" );
+		string potions = GetTextBetween( sourceFile.text, "<Potions>", "</Potions>" );
 		
-		TextParser potionParser = new TextParser( perks, "<Potion", "/>" );
+		TextParser potionParser = new TextParser( potions, "<Potion", "/>" );
 		
 		while( (definition = potionParser.GetNext()) != null )
 		{
@@ -531,11 +531,11 @@ public class Database : MonoBehaviour
 		
 		while( (definition = protipParser.GetNext()) != null )
 		{
-			Protip newPotion = Protip.Create(
+			Protip newProtip = Protip.Create(
 				GetTextBetween(definition, "Text=\"", "\""), 
 				Convert.ToInt32(GetTextBetween(definition, "Index=\"", "\"")));
 			
-			_allProTips.Add( newPotion );
+			_allProTips.Add( newProtip );
 		}
 	}
 
@@ -1001,23 +1001,23 @@ public class Database : MonoBehaviour
 		SerialisationHelper.SetPerkOwned(selectedPerk);
 	}
 
-	internal Perk GetPerk(string p) 
+	internal Perk GetPerk(string perkName) 
 	{
-		Perk perk = AllPerks.Where(candidate => candidate.PerkName == p).FirstOrDefault();
+		Perk perk = AllPerks.Where(candidate => candidate.PerkName == perkName).FirstOrDefault();
 		if( perk == null )
 		{
-			Debug.LogError("Being asked to find perk " + p + " but there is no such thing");
+			Debug.LogError("Being asked to find perk " + perkName + " but there is no such thing");
 		}
 		return perk;
 	}
 
 
-	internal Potion GetPotion(string p) 
+	internal Potion GetPotion(string potionName) 
 	{
-		Potion potion = _allPotions.Where(candidate => candidate.PotionName == p).FirstOrDefault();
+		Potion potion = _allPotions.Where(candidate => candidate.PotionName == potionName).FirstOrDefault();
 		if( potion == null )
 		{
-			Debug.LogError("Being asked to find potion " + p + " but there is no such thing");
+			Debug.LogError("Being asked to find potion " + potionName + " but there is no such thing");
 		}
 		return potion;
 	}
@@ -1036,12 +1036,12 @@ public class Database : MonoBehaviour
 		return _allProTips[pickIndex];
 	}
 
-	Rank GetRankByName(string p)
+	Rank GetRankByName(string rankName)
 	{
-		Rank rank = _allRanks.Where(candidate => candidate.RankName == p).FirstOrDefault();
+		Rank rank = _allRanks.Where(candidate => candidate.RankName == rankName).FirstOrDefault();
 		if( rank == null)
 		{
-			Debug.LogWarning("Could not find rank with name " + p);
+			Debug.LogWarning("Could not find rank with name " + rankName);
 		}
 		return rank;
 	}

@@ -42,8 +42,8 @@ public class EndGameScript : MonoBehaviour {
             Debug.LogError("I have " + messageTemplates.Count + " templates but " + messages.Count + "  messages");
         }
 
-		Socialite sig = this.GetObjectOfType<Socialite>();
-		sig.ReportAchievement("Freedom", 100);
+		Socialite socialite = this.GetObjectOfType<Socialite>();
+		socialite.ReportAchievement("Freedom", 100);
 
 		StartCoroutine(DoEndgame());
 		SerialisationHelper.ExportData ();

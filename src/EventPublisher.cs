@@ -471,11 +471,11 @@ public class EventPublisher : MonoBehaviour
         }
     }
 
-    internal void FireLongMatch(int p)
+    internal void FireLongMatch(int matchLength)
     {
         if (LongMatch != null)
         {
-            LongMatch(this, new EventArgs<int>(p));
+            LongMatch(this, new EventArgs<int>(matchLength));
         }
     }
 
@@ -503,11 +503,11 @@ public class EventPublisher : MonoBehaviour
         }
     }
 
-    internal void FireBestMatchesInTenSeconds(int time)
+    internal void FireBestMatchesInTenSeconds(int matchCount)
     {
         if (BestMatchesInTenSeconds != null)
         {
-            BestMatchesInTenSeconds(this, new EventArgs<int>(time));
+            BestMatchesInTenSeconds(this, new EventArgs<int>(matchCount));
         }
     }
 
@@ -599,11 +599,11 @@ public class EventPublisher : MonoBehaviour
         }
     }
 
-    internal void FireLootFound(RoomChestLoot p)
+    internal void FireLootFound(RoomChestLoot loot)
     {
         if (LootFound != null)
         {
-            LootFound(this, new EventArgs<RoomChestLoot>(p));
+            LootFound(this, new EventArgs<RoomChestLoot>(loot));
         }
     }
 }

@@ -236,10 +236,10 @@ public class GameDirector : GameDirectorBase
 					CurrentProgress -= howMuchToTake;	
 				}
 			}
-			Vector3 newVector = Helpers.RoundPlacementFour(GetCharacterPosition(currentProgress, EndGamePosition, RankUpPosition));
-			Vector3 deltaPos = newVector - _theCharacter.homePosition;
+			Vector3 newHomePosition = Helpers.RoundPlacementFour(GetCharacterPosition(currentProgress, EndGamePosition, RankUpPosition));
+			Vector3 deltaPos = newHomePosition - _theCharacter.homePosition;
 			if (!levelComplete) {
-				_theCharacter.SetHomePosition(newVector);
+				_theCharacter.SetHomePosition(newHomePosition);
 			}
 			if (!_theInteractionController.moving) {
 				_theRoomController.roomParent.Translate(deltaPos);
@@ -397,9 +397,9 @@ public class GameDirector : GameDirectorBase
 		float amount = e.TheValue * _thePlayer.Armour.GetDamageModifier();
 		
 		InactiveRoomMob theMob = null;
-		RoomMob result = _theInteractionController.GetEngagedMob();
-			if (result != null) {
-				theMob = result._baseMob;
+		RoomMob attackingMob = _theInteractionController.GetEngagedMob();
+			if (attackingMob != null) {
+				theMob = attackingMob._baseMob;
 			}
 
 		if (currentShieldValue != 0) {

@@ -31,11 +31,11 @@ public class HomePositionLoader : MonoBehaviour
         ClosestAspect = ThreeToTwo;//worst case
         foreach (float aspect in aspectRatios)
         {
-            var Calc = Mathf.Abs(heightOnWidth - aspect);
+            var distance = Mathf.Abs(heightOnWidth - aspect);
             var checkAgainst = Mathf.Abs(heightOnWidth - ClosestAspect);
-            Debug.Log(Calc + " away for " + aspect);
+            Debug.Log(distance + " away for " + aspect);
 
-            if (Calc < checkAgainst)
+            if (distance < checkAgainst)
             {
                 Debug.Log("better match for " + aspect);
                 Debug.Log(aspect - heightOnWidth);

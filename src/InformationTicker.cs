@@ -27,9 +27,9 @@ public class InformationTicker : MonoBehaviour
         informationMesh.color = new Color(0, 0, 0, 0);
         theEventPublisher = ObjectBroker.Get().EventPublisher;
 
-        Vector3 topLeft = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight));
-        Debug.Log("top of screen at " + topLeft.y + " im at " + (backgroundSprite.renderer.bounds.max.y - 2f));
-        if (topLeft.y < backgroundSprite.renderer.bounds.max.y - 2f)
+        Vector3 topRight = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight));
+        Debug.Log("top of screen at " + topRight.y + " im at " + (backgroundSprite.renderer.bounds.max.y - 2f));
+        if (topRight.y < backgroundSprite.renderer.bounds.max.y - 2f)
         {
             Destroy(gameObject);
             return;

@@ -45,10 +45,10 @@ public class Initialiser : MonoBehaviour
         LifetimeStats ls = (LifetimeStats)FindObjectOfType(typeof(LifetimeStats));
         if (ls == null)
         {
-            GameObject obj = new GameObject();
-            obj.AddComponent<LifetimeStats>();
-            obj.name = "____DEBUG LIFETIME STATS___";
-            DontDestroyOnLoad(obj);
+            GameObject statsObject = new GameObject();
+            statsObject.AddComponent<LifetimeStats>();
+            statsObject.name = "____DEBUG LIFETIME STATS___";
+            DontDestroyOnLoad(statsObject);
         }
 
         Player thePlayer = (Player)FindObjectOfType(typeof(Player));

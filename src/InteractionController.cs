@@ -186,16 +186,16 @@ public class InteractionController : InteractionControllerBase
 		return null;
 	}
 
-	internal void UnlockEngaged(int p)
+	internal void UnlockEngaged(int unlockAmount)
 	{
 		if(currentlyEngagedComponent is RoomDoor)
 		{
-			(currentlyEngagedComponent as RoomDoor).NotifyKey(p);
+			(currentlyEngagedComponent as RoomDoor).NotifyKey(unlockAmount);
 		}
 		
 		if(currentlyEngagedComponent is RoomChest)
 		{
-			(currentlyEngagedComponent as RoomChest).NotifyKey(p);
+			(currentlyEngagedComponent as RoomChest).NotifyKey(unlockAmount);
 		}
 	}
 

@@ -80,9 +80,9 @@ public class InventoryController : MonoBehaviour
 			slot.GetComponent<FingerTappable>().OnTap += InventoryController_OnTap;
 		}
 		
-		foreach(InactiveInventoryItem z in _thePlayer.CurrentInventory)
+		foreach(InactiveInventoryItem savedItem in _thePlayer.CurrentInventory)
 		{
-			AddItemDirect(z);	
+			AddItemDirect(savedItem);	
 		}
 		
 		_thePlayer.CurrentInventory.Clear();

@@ -57,14 +57,14 @@ public class ItemRoller : MonoBehaviour {
 			}
 		}
 
-        var shield = from item in _theDatabase.AllInventoryItems
+        var itemsAtLevel = from item in _theDatabase.AllInventoryItems
 				    where item.ItemLevel == level
 				    select item;
 
-		int maxCount = shield.Count();
+		int maxCount = itemsAtLevel.Count();
 		int roll = UnityEngine.Random.Range(0, maxCount);
 
-        return shield.ElementAt(roll);
+        return itemsAtLevel.ElementAt(roll);
     }
 
 	internal InactiveInventoryItem ForceRollItem() {

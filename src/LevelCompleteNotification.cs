@@ -136,9 +136,9 @@ public class LevelCompleteNotification : MonoBehaviour {
 		}
 	} 
 	
-	void SetCounterTo(int p)
+	void SetCounterTo(int score)
 	{
-		_scoreMesh.SetText(string.Format("{0:00000000}",p));
+		_scoreMesh.SetText(string.Format("{0:00000000}",score));
 	}
 	
 	void CreateObjectivePanels()

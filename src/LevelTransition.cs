@@ -96,10 +96,10 @@ public class LevelTransition : MonoBehaviour {
 		Destroy(gameObject);
 	}
 
-	internal void TransitionToLevelUp (string p)
+	internal void TransitionToLevelUp (string levelName)
 	{
 		DontDestroyOnLoad(gameObject);
-		sceneToLoad = p;
+		sceneToLoad = levelName;
 		transform.position = new Vector3(0,350f,-30);
 		
 		if(Locator.Portrait)
@@ -113,10 +113,10 @@ public class LevelTransition : MonoBehaviour {
 		DoTransition();
 	}
 	
-	internal void TransitionToLevelLeft (string p)
+	internal void TransitionToLevelLeft (string levelName)
 	{
 		DontDestroyOnLoad(gameObject);
-		sceneToLoad = p;
+		sceneToLoad = levelName;
 		transform.position = new Vector3(-250,0f,-30);
 		
 		if(Locator.Portrait)

@@ -15,10 +15,10 @@ public class Ring : ScriptableObject {
 		return string.Format("{0} {1} & {2} Staff", _ringDecoration.UpgradeName, _ringSetting.UpgradeName, _ringMaterial.UpgradeName);
 	}
 
-    public static Ring Create(RingMaterialUpgrade material, RingSettingUpgrade type, RingDecorationUpgrade decoration) {
+    public static Ring Create(RingMaterialUpgrade material, RingSettingUpgrade setting, RingDecorationUpgrade decoration) {
         Ring thisRing = CreateInstance<Ring>();
         thisRing._ringMaterial = material;
-        thisRing._ringSetting = type;
+        thisRing._ringSetting = setting;
         thisRing._ringDecoration = decoration;
         return thisRing;
     }

@@ -8,14 +8,14 @@ public class RollChart<T,U> {
 
 	public RollChart() {}
 
-	public RollChart(List<T> tee, List<U> yuu) {
-		keys = tee;
-		values = yuu;
+	public RollChart(List<T> keyList, List<U> valueList) {
+		keys = keyList;
+		values = valueList;
 	}
 
-	public void Add(T tee, U yuu) {
-		keys.Add(tee);
-		values.Add(yuu);
+	public void Add(T key, U value) {
+		keys.Add(key);
+		values.Add(value);
 	}
 	
 }

@@ -27,8 +27,8 @@ public class RoomChest : RoomComponent
     {
         if (preDefinedRewardName != string.Empty)
         {
-            var gps = this.GetObjectOfType<Database>();
-            predefinedReward = gps._allInventoryItems.Find(o => o.ItemName == preDefinedRewardName);
+            var database = this.GetObjectOfType<Database>();
+            predefinedReward = database._allInventoryItems.Find(o => o.ItemName == preDefinedRewardName);
         }
         
     }
@@ -50,7 +50,7 @@ public class RoomChest : RoomComponent
     private void DoLootCollect(BaseLootItem item)
     {
 
-        var isInventoryItem = item as InactiveInventoryItem;
+        var inventoryItem = item as InactiveInventoryItem;
         var lootReward = item as RoomChestLoot;
 
         if (lootReward != null)
@@ -86,14 +86,14 @@ public class RoomChest : RoomComponent
                 _theEventPublisher.FireResourceCollected(new ResourceCollectedEventArgs(filteredScore, ResourceType.Score, RewardSource.Chest));
             }
         }
-        if (isInventoryItem != null)
+        if (inventoryItem != null)
         {
             var notificationPos = new Vector3(-20, transform.position.y + 15, LayerHelp.CorridorNotificationLayer);
 
             var cn = (CorridorNotification)Instantiate(_corridorNotificationPrefab, notificationPos, Quaternion.identity);
 
             cn.Go(string.Empty, 0, 0, 0, 0, 0);
-            _theEventPublisher.FireItemFound(transform.position, isInventoryItem);
+            _theEventPublisher.FireItemFound(transform.position, inventoryItem);
         }
 
     }
@@ -194,10 +194,10 @@ public class RoomChest : RoomComponent
         Handled = true;
     }
 
-    internal void NotifyKey(int p)
+    internal void NotifyKey(int unlockAmount)
     {
         unlockActionsTaken++;
-        locksLeft -= p;
+        locksLeft -= unlockAmount;
         locksLeft = Mathf.Max(0, locksLeft);
         int unlocked = locks - locksLeft;
         myLockDisplay.UpdateLockDisplay(unlocked);

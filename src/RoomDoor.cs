@@ -37,8 +37,8 @@ public class RoomDoor : RoomComponent
         locksLeft -= (count - 2);
         locksLeft = Mathf.Max(0, locksLeft);
         unlockActionsTaken++;
-        int tempLocks = locks - locksLeft;
-        myLockDisplay.UpdateLockDisplay(tempLocks);
+        int unlocked = locks - locksLeft;
+        myLockDisplay.UpdateLockDisplay(unlocked);
 
         if (locksLeft == 0 && source == MatchSource.ScrollTransform)
         {
@@ -85,13 +85,13 @@ public class RoomDoor : RoomComponent
         Debug.Log("Skipped a door. whut?");
     }
 
-    internal void NotifyKey(int p)
+    internal void NotifyKey(int unlockAmount)
     {
-        locksLeft -= (p);
+        locksLeft -= (unlockAmount);
         locksLeft = Mathf.Max(0, locksLeft);
         unlockActionsTaken++;
-        int tempLocks = locks - locksLeft;
-        myLockDisplay.UpdateLockDisplay(tempLocks);
+        int unlocked = locks - locksLeft;
+        myLockDisplay.UpdateLockDisplay(unlocked);
 
   
 

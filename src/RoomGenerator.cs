@@ -93,9 +93,9 @@ public class RoomGenerator : RoomGeneratorBase
     private RoomComponent GetComponent()
     {
         Rank currentLevelRank = _theGameDirector.CurrentLevelRank;
-        RoomComponent mobWaiting = RollPrefab();
+        RoomComponent rolledPrefab = RollPrefab();
 
-        RoomComponent anRC = (RoomComponent) Instantiate(mobWaiting);
+        RoomComponent anRC = (RoomComponent) Instantiate(rolledPrefab);
         //bosses
         RoomMob aMob = anRC.GetComponent<RoomMob>();
         if (aMob != null)
@@ -215,13 +215,13 @@ public class RoomGenerator : RoomGeneratorBase
         bufferedRequests.Enqueue(aRoom);
     }
 
-    public override void JustInTimeSpawn(Vector3 vector3, Room roomParent)
+    public override void JustInTimeSpawn(Vector3 position, Room roomParent)
     {
 
         if (DoStatefulSpawnRoll())
         {
             RoomComponent theRC =  GetComponent();
-            theRC.transform.position = vector3;
+            theRC.transform.position = position;
             theRC.transform.parent = roomParent.transform;
             ObjectBroker.Get().EventPublisher.FireRoomComponentSpawned(theRC);
         }

@@ -45,9 +45,9 @@ public abstract class RoomGeneratorBase : MonoBehaviour
 
     public bool DoStatefulSpawnRoll()
     {
-        var funk = (timesSpawned*1f/timesNotSpawned*1f) - this.desiredSpawnToNoSpawnRatio;
+        var ratioDifference = (timesSpawned*1f/timesNotSpawned*1f) - this.desiredSpawnToNoSpawnRatio;
 
-        int modifyValue = 50 + System.Convert.ToInt32(50*funk);
+        int modifyValue = 50 + System.Convert.ToInt32(50*ratioDifference);
 
         int percentageRoll = Random.Range(0, 100);
 

@@ -69,10 +69,10 @@ public class ScoreCounter : MonoBehaviour {
         popping = false;
     }
 
-    private void PopScale(float newFade)
+    private void PopScale(float newScale)
     {
 
-        scoreText.scale = new Vector3(newFade, newFade, newFade);
+        scoreText.scale = new Vector3(newScale, newScale, newScale);
         scoreText.Commit();
     }
 }

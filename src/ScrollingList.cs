@@ -73,8 +73,8 @@ public class ScrollingList : MonoBehaviour
             item.transform.parent = gameObject.transform;
 
             item.transform.position = new Vector3(transform.position.x, _nextFreeYSpace, transform.position.z + -0.1f);
-            float itemXHeight = item.GetYSize();
-            _nextFreeYSpace = _nextFreeYSpace - itemXHeight - _itemPadding;
+            float itemHeight = item.GetYSize();
+            _nextFreeYSpace = _nextFreeYSpace - itemHeight - _itemPadding;
         }
 
         _bottomBound = -_nextFreeYSpace - _itemPadding;

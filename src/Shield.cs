@@ -14,11 +14,11 @@ public class Shield : ScriptableObject {
 		return string.Format("{0} {1} {2}", _shieldSize.UpgradeName, _shieldMaterial.UpgradeName, _shieldType.UpgradeName);
 	}
 
-    public static Shield Create(ShieldMaterialUpgrade material, ShieldTypeUpgrade type, ShieldSizeUpgrade hardness) {
+    public static Shield Create(ShieldMaterialUpgrade material, ShieldTypeUpgrade type, ShieldSizeUpgrade size) {
         Shield thisShield = CreateInstance<Shield>();
         thisShield._shieldMaterial = material;
         thisShield._shieldType = type;
-        thisShield._shieldSize = hardness;
+        thisShield._shieldSize = size;
         return thisShield;
     }
 

@@ -22,8 +22,8 @@ public class SmashItemEffectProcessor : ItemEffectProcessorBase {
 				List<BreakyTile> chosenTiles = new List<BreakyTile>();
 				for(int x = 0; x < _grid.XSize; x++) {
 					for(int y = 0; y < _grid.YSize; y++) {
-						GridObject item1 = _grid._gridArray[x, y];
-						BreakyTile breaky = item1.breaky;
+						GridObject gridObject = _grid._gridArray[x, y];
+						BreakyTile breaky = gridObject.breaky;
 						if(breaky && breaky.BlockType == (effect as BoardTransformEffect).fromType) {
 							chosenTiles.Add(breaky);
 						}

@@ -38,7 +38,7 @@ public class TownInformationPanel : MonoBehaviour {
         }
     }
 
-    Vector3 GetPositionForTownPoint(int levelNumber, int totalNumber, bool isLevelPoint)
+    Vector3 GetPositionForTownPoint(int pointNumber, int totalNumber, bool isLevelPoint)
     {
 
         var centrePoint = isLevelPoint ? _centreLevelPoint : _centreLevelPoint + new Vector3(0f, -45f, 0f);
@@ -49,7 +49,7 @@ public class TownInformationPanel : MonoBehaviour {
         }
         if (totalNumber == 2)
         {
-            if (levelNumber == 1)
+            if (pointNumber == 1)
             {
                 return centrePoint - _pointSpacer - _levelPointSize/2f;    
             }
@@ -62,11 +62,11 @@ public class TownInformationPanel : MonoBehaviour {
         {
 
             
-            if (levelNumber == 1)                
+            if (pointNumber == 1)                
             {
                 return centrePoint - _pointSpacer - _levelPointSize;
             }
-            else if (levelNumber == 2)
+            else if (pointNumber == 2)
             {
                 return centrePoint;
             }

@@ -65,11 +65,11 @@ public class ArmourMaterialUpgrade : Upgrade
 
 
 
-    public static ArmourMaterialUpgrade Create(string upgradeName, int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost, int bonusPercentDamage)
+    public static ArmourMaterialUpgrade Create(string upgradeName, int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost, int countdownIncrease)
     {
         ArmourMaterialUpgrade me = CreateInstance<ArmourMaterialUpgrade>();
 
-        me.countdownIncrease = bonusPercentDamage;
+        me.countdownIncrease = countdownIncrease;
         me._upgradeName = upgradeName;
         me._upgradeLevel = upgradeLevel;
         me._goldCost = goldCost;
@@ -88,11 +88,11 @@ public class ArmourTypeUpgrade : Upgrade
 
 
 
-    public static ArmourTypeUpgrade Create(string upgradeName, int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost, int bonusPercentDamage)
+    public static ArmourTypeUpgrade Create(string upgradeName, int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost, int percentReduction)
     {
         ArmourTypeUpgrade me = CreateInstance<ArmourTypeUpgrade>();
 
-        me.percentReduction = bonusPercentDamage;
+        me.percentReduction = percentReduction;
         me._upgradeName = upgradeName;
         me._upgradeLevel = upgradeLevel;
         me._goldCost = goldCost;
