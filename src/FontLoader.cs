@@ -52,9 +52,6 @@ public class FontLoader : MonoBehaviour
         fontForSizeDictionary[7.200007f] = DroidFont;
         smallFontForSizeDictionary[7.200007f] = ProggySquare;
 
-        fontForSizeDictionary[7.200007f] = DroidFont;
-        smallFontForSizeDictionary[7.200007f] = ProggySquare;
-
         fontForSizeDictionary[8.100001f] = NineSixty;
         smallFontForSizeDictionary[8.100001f] = ProggySquare;
 
