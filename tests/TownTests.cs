@@ -93,6 +93,19 @@ public class TownTests
     }
 
     [Fact]
+    public void TwoTapsWhileAsleepKeepTheBedAsTheStartAndTheWokenCharacterWalksToTheSecondBuilding()
+    {
+        Boot.Fresh(TownScene);
+        var character = Boot.Find<OverworldCharacter>();
+        Script("wait 0.5", "tap 512 600", "wait 1.2", "tap 704 422", "wait 0.3", "tap 243 422", "wait 0.3");
+        Assert.Equal("Bed", character.currentNavPoint.name);
+
+        Script("tap 90 154", "wait 6");
+        Assert.Equal("Shieldmaker", character.currentNavPoint.name);
+        Assert.Equal("Shieldmaker", Screen().titleMesh.text);
+    }
+
+    [Fact]
     public void AKitBuildingIsRepairedThroughTheConfirmationThenSellsThePartShownOnItsPanel()
     {
         Boot.Fresh(TownScene);
